@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Values start at 1, so default 0 names no request type.
+/// </summary>
+public enum GPGameRequestType  {
+	TYPE_GIFT = 1,
+	TYPE_WISH = 2
+}

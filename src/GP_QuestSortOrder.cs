@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Values are explicit, so reordering members does not change them.
+/// </summary>
+public enum GP_QuestSortOrder  {
+	SORT_ORDER_RECENTLY_UPDATED_FIRST = 0,
+	SORT_ORDER_ENDING_SOON_FIRST = 1
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Values are explicit; RESULT_OK is 0 and so is the default.
+/// </summary>
+public enum InstagramPostResult  {
+	RESULT_OK = 0,
+	NO_APPLICATION_INSTALLED = 1,
+	USER_CANCELLED = 2,
+	SYSTEM_VERSION_ERROR = 3,
+	INTERNAL_EXCEPTION = 4
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Layer 1 scenery item. It advances 0.13333 degrees per frame while scrolling and restarts at 60
+/// degrees after passing 120.
+/// </summary>
+public class Stage00Item2 : MonoBehaviour {
+	public int Layer;
+	public float angle;
+	public bool reverse ;
+
+	SpriteRenderer render;
+	float draw_center ;
+
+	public void Awake() {
+		render = GetComponent<SpriteRenderer>();
+		draw_center = -SystemControl.work.gw.field_center - 0.12f;
+	}
+
+	public void Initialize() {
+		DrawItem();
+
+		enabled = true;
+		SingletonMonoBehaviour<PrefabManager>.Instance.EnableComponent(this.gameObject, true);
+	}
+
+	void Update() {
+		if (SystemControl.sys.IsPaused()) return;
+		DrawItem() ;
+	}
+
+	private void DrawItem() {
+		if (SystemControl.work.gw.is_scroll) angle += 0.13333f ;
+		float item_angle = angle;
+		item_angle = 180 - item_angle;
+		if (item_angle < 0) item_angle += 360;
+		float rot = 90 - item_angle;
+		if(rot < 0) rot += 360 ;
+
+		if (angle > 120) {
+			SetRestart();
+			return ;
+		}
+
+		Vector2 offset ;
+		offset.x = SubRoutine.angcos(item_angle) * draw_center;
+		offset.y = (SubRoutine.angsin(item_angle) * draw_center) + SystemControl.work.gw.field_center;
+
+		transform.position = new Vector3(offset.x, offset.y, transform.position.z);
+		transform.rotation = Quaternion.Euler(0, 0, rot) ;
+
+		render.enabled = true;
+	}
+
+	private void SetRestart() {
+		GameObject go = GameObject.FindGameObjectWithTag("Field");
+		FrontField ff = go.GetComponent<FrontField>();
+
+		ff.Set00Item(60, 1);
+		SingletonMonoBehaviour<PrefabManager>.Instance.ReleaseGameObject(this.gameObject);
+	}
+
+
+}
