@@ -472,9 +472,9 @@ public class DeadSpikeSan : MonoBehaviour {
 
 		// Rank 0 releases the lodged item and marker, scores nothing and costs DOWN_MISS life.
 		if (result == 0) {
-			Item s_item = hit_scr.GetItemNumber(hit_scr.state.serialnumber);
-			if (s_item != null) {
-				s_item.lodge = false;
+			Item miss_item = hit_scr.GetItemNumber(hit_scr.state.serialnumber);
+			if (miss_item != null) {
+				miss_item.lodge = false;
 			}
 
 			Marker s_marker = hit_scr.GetMarkerNumber(hit_scr.state.serialnumber);

@@ -93,6 +93,17 @@ public class InAppPurchase : MonoBehaviour
 				}
 			}
 			break;
+		case 1:		//	前のページ
+		case 2:		//	次のページ
+			{
+				int page = work.new_page + ( work.step == 1 ? -1 : 1 );
+				if ( page >= 0 && page * 6 < work.item.Count ) {
+					Destroy ();
+					work.new_page = page;
+				}
+				work.step = 0;
+			}
+			break;
 		case 3:
 			{
 				if ( AndroidIAPurchase.bPurchaseEnded ) {

@@ -118,6 +118,7 @@ public class MainGame : MonoBehaviour
         if(SystemControl.work.gw.mode == MenuMode.INGAME)
         {
             item_mgr.UpdateManager();	//←アイテムの更新
+            chain_script.UpdateChain();
         }
 
         switch(SystemControl.work.gw.mode)

@@ -77,8 +77,13 @@ public class Stage00Item1 : MonoBehaviour {
 		FrontField ff = go.GetComponent<FrontField>();
 
 		// Re-queued 2.123 s later, which keeps the layer-0 items circulating.
-		ff.Set00Item(time + 2.123f, 0);
+		SetItem(ff, time + 2.123f, 0);
 		SingletonMonoBehaviour<PrefabManager>.Instance.ReleaseGameObject(this.gameObject);
+	}
+
+	// Queues the next item on this stage's field; the other stages' items override it.
+	protected virtual void SetItem(FrontField ff, float time, int layer) {
+		ff.Set00Item(time, layer);
 	}
 
 

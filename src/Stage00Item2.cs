@@ -56,8 +56,13 @@ public class Stage00Item2 : MonoBehaviour {
 		GameObject go = GameObject.FindGameObjectWithTag("Field");
 		FrontField ff = go.GetComponent<FrontField>();
 
-		ff.Set00Item(60, 1);
+		SetItem(ff, 60, 1);
 		SingletonMonoBehaviour<PrefabManager>.Instance.ReleaseGameObject(this.gameObject);
+	}
+
+	// Queues the next item on this stage's field; the other stages' items override it.
+	protected virtual void SetItem(FrontField ff, float time, int layer) {
+		ff.Set00Item(time, layer);
 	}
 
 

@@ -58,8 +58,13 @@ public class Stage00Item3 : MonoBehaviour {
 		GameObject go = GameObject.FindGameObjectWithTag("Field");
 		FrontField ff = go.GetComponent<FrontField>();
 
-		ff.Set00Item(60, 2);
+		SetItem(ff, 60, 2);
 		SingletonMonoBehaviour<PrefabManager>.Instance.ReleaseGameObject(this.gameObject);
+	}
+
+	// Queues the next item on this stage's field; the other stages' items override it.
+	protected virtual void SetItem(FrontField ff, float time, int layer) {
+		ff.Set00Item(time, layer);
 	}
 
 

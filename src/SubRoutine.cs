@@ -8,6 +8,15 @@ using System.Collections.Generic;
 public class SubRoutine : MonoBehaviour
 {
     private const int ITEM_HALF = 990;
+    //判定の段階（DeadSpikeSan.JUDGEより1つ小さい）
+    public enum JudgeType
+    {
+        MISS = 0,
+        BAD,
+        GOOD,
+        GREAT,
+        PERFECT,
+    }
     //解像度
     public static int DRAWW = 1024;
     public static int DRAWH = 576;
@@ -288,5 +297,30 @@ public class SubRoutine : MonoBehaviour
         anim.speed = speed;
         // Layer 0 at normalized time 0 restarts the state even if it is already playing.
         anim.Play(name, 0, 0f);
+    }
+
+    //トースト表示（PanelとCanvas/Textを持つToastを作る）
+    private static GameObject toast_object;
+    public static void MakeToast(string message)
+    {
+        toast_object = new GameObject("Toast");
+        GameObject panel = new GameObject("Panel");
+        panel.transform.parent = toast_object.transform;
+        panel.AddComponent<SpriteRenderer>();
+        GameObject canvas = new GameObject("Canvas");
+        canvas.transform.parent = toast_object.transform;
+        canvas.AddComponent<Canvas>();
+        GameObject text = new GameObject("Text");
+        text.transform.parent = canvas.transform;
+        text.AddComponent<UnityEngine.UI.Text>();
+        toast_object.AddComponent<Toast>().Message = message;
+    }
+    //表示中のトーストを消す
+    public static void ClearToast()
+    {
+        if (toast_object != null)
+        {
+            Object.DestroyImmediate(toast_object);
+        }
     }
 }

@@ -72,6 +72,7 @@ public class SystemControl : MonoBehaviour {
 		sound = GetComponent<SoundControl>();
 		touch = GetComponent<TouchManager>();
 		achievement = new GPGS();
+		prefab_mgr = SingletonMonoBehaviour<PrefabManager>.Instance;
 
 		// The static handle is set only after the components it exposes have been fetched.
 		sys = this;
@@ -154,7 +155,7 @@ public class SystemControl : MonoBehaviour {
 
 	//	ロケール情報から言語設定を取得
 	public string GetLanguage() {
-		int lang = backup.setting.getInteger( "LANGUAGE" );
+		int lang = backup.gamedata.song_unlock[BackupControl.LANGUAGE];
 
 		//	初期設定時は取得できないので取得するまでループする。
 		if ( lang == -1 ) {
@@ -256,6 +257,58 @@ public class SystemControl : MonoBehaviour {
 
 	public bool IsEnd() {
 		return work.gw.songlist_isend;
+	}
+
+	//	ショップの商品一覧　ストアに商品があればタイトルと価格はストアのもの
+	public void InitializeStore( List<IAPItem> items, List<GoogleProductTemplate> products ) {
+		IAPItem[] list = new IAPItemList().GetIAPItems();
+		for ( int i = 0 ; i < list.Length ; i++ ) {
+			IAPItem item = new IAPItem( list[i].product_id, list[i].title, list[i].description, list[i].price_text, list[i].price, i );
+			foreach ( GoogleProductTemplate p in products ) {
+				if ( p.SKU == item.product_id ) {
+					item.title = p.title;
+					item.price_text = p.localizedPrice;
+				}
+			}
+			items.Add( item );
+		}
+	}
+
+	//	商品はページ6個ずつ
+	public IAPItem GetPurchaseItem( List<IAPItem> items, int page, int index ) {
+		return items[ page * 6 + index ];
+	}
+
+	public bool IsPurchased( List<IAPItem> items, int page, int index ) {
+		return backup.gamedata.purchased.Contains( GetPurchaseItem( items, page, index ).product_id );
+	}
+
+	public void BuyItem( List<IAPItem> items, int page, int index ) {
+		AndroidIAPurchase.Purchase( GetPurchaseItem( items, page, index ).product_id );
+	}
+
+	//	購入済みを記録（保存は呼び出し側）
+	public void RestoreFlag( List<IAPItem> items, int page, int index ) {
+		string id = GetPurchaseItem( items, page, index ).product_id;
+		if ( !backup.gamedata.purchased.Contains( id ) ) {
+			backup.gamedata.purchased.Add( id );
+		}
+	}
+
+	//	ストアの購入履歴から復元して保存
+	public void RestoreFlags( List<IAPItem> items ) {
+		AndroidInventory inventory = SA_Singleton<AndroidInAppPurchaseManager>.instance.inventory;
+		for ( int i = 0 ; i < items.Count ; i++ ) {
+			if ( inventory.IsProductPurchased( items[i].product_id ) ) {
+				RestoreFlag( items, i / 6, i % 6 );
+			}
+		}
+		backup.Save();
+	}
+
+	//	画面サイズに合わせて文字の大きさを変える
+	public static void SetWorldFont( Text text ) {
+		SubRoutine.FontResize( text, text.fontSize );
 	}
 
 }

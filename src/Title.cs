@@ -1,7 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

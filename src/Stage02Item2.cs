@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Layer 1 scenery item of stage 02: it behaves as Stage00Item2 with the sprite FrontField
+/// names, and queues again on Set02Item.
+/// </summary>
+public class Stage02Item2 : Stage00Item2 {
+
+	public string usesprite_filename ;
+	public string filename ;
+
+	new public void Initialize() {
+		SpriteRenderer render = GetComponent<SpriteRenderer>();
+		render.sprite = Resources.Load<Sprite>(usesprite_filename + "/Texture/" + filename);
+		render.sortingOrder = 4 - Layer ;
+
+		base.Initialize();
+	}
+
+	protected override void SetItem(FrontField ff, float time, int layer) {
+		ff.Set02Item(time, layer);
+	}
+}

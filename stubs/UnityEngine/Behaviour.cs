@@ -1,0 +1,28 @@
+// Part of the Unity engine stand-in (not the engine): a component that can be enabled and disabled.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		bool enabledFlag = true;
+
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set
+			{
+				if (enabledFlag == value) return;
+				enabledFlag = value;
+				Engine.EnabledChanged(this);
+			}
+		}
+
+		public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
+
+		internal void SetEnabledQuietly(bool value) { enabledFlag = value; }
+
+		internal override void CopyStateTo(Component copy, Cloner cloner)
+		{
+			((Behaviour)copy).enabledFlag = enabledFlag;
+		}
+	}
+}

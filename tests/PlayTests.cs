@@ -1,0 +1,204 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests
+{
+	static MainGame.MenuMode Mode { get { return SystemControl.work.gw.mode; } }
+
+	static int Set(string key)
+	{
+		return SystemControl.backup.setting.getInteger(key);
+	}
+
+	static GameData Saved()
+	{
+		using (FileStream fs = File.OpenRead(Application.persistentDataPath + "/gamedata.xml"))
+			return (GameData)new XmlSerializer(typeof(GameData)).Deserialize(fs);
+	}
+
+	// The id that Datas/<file> gives to key.
+	static string Id(string file, string key)
+	{
+		return Array.Find(SubRoutine.GetTextResource("Datas/" + file), l => l.StartsWith(key + ",")).Split(',')[1].Replace("\"", "");
+	}
+
+	static GooglePlayManager Gpm { get { return SA_Singleton<GooglePlayManager>.instance; } }
+
+	static bool Submitted(int score)
+	{
+		return Gpm.SentScores.Exists(s => s.leaderboardId == Id("LeaderBoard", "LeaderBoard00") && s.score == score);
+	}
+
+	static MarkerEffect[] LiveEffects()
+	{
+		return GameObject.FindGameObjectWithTag("ReuseBox").GetComponentsInChildren<MarkerEffect>();
+	}
+
+	// Song 1 at the difficulty, as StageSelect sets it, then InGame until the title has gone and the items come.
+	static void StartSong(int difficult)
+	{
+		Scenes.Play();
+		Scenes.SelectRegister();
+		Scenes.TitleScenes();
+		SystemControl.work.gw.song_no = 0;
+		SystemControl.work.gw.difficult = difficult;
+		World.Load("InGame");
+		Assert.True(World.Until(() => Mode == MainGame.MenuMode.INGAME, 240), "the song title did not give way to play");
+	}
+
+	// Waits for the next item at the judge marker and taps btn on the frame HitCheck will rate it `rating` (3 PERFECT .. 0 BAD).
+	static void Eat(string btn, int rating)
+	{
+		HitCheck hit = GameObject.Find("JudgeMarker").GetComponent<HitCheck>();
+		Assert.True(World.Until(() => hit.GetJudgement() == rating, 120), "no item reached rating " + rating);
+		World.Tap(GameObject.Find("TouchUI/" + btn));
+	}
+
+	static void PlayUntilResult(params object[] taps)
+	{
+		for (int i = 0; i < taps.Length; i += 2) Eat((string)taps[i], (int)taps[i + 1]);
+		Assert.True(World.Until(() => Mode == MainGame.MenuMode.CLEAR, 120), "the song did not clear");
+		Assert.True(World.Until(() => MainGame.main.work.step == 4, 400), "the result did not open");
+	}
+
+	// Jobs 10 and 13: song 1 Easy (R, L, R, L) played PERFECT, missed, GOOD, PERFECT; the result ranks it by the
+	// settings' weights, saves the best score and opens Normal, and sends the score to the leaderboard.
+	[Fact]
+	public void ChartIsRatedClearsAndResultIsRankedSavedAndSubmitted()
+	{
+		World.Boot();
+		StartSong(0);
+		int perfect = Set("ITEM_R") * Set("EAT_PERFECT") / 100, good = Set("ITEM_R") * Set("EAT_GOOD") / 100;
+		Eat("BtnR", 3);
+		Assert.Equal(perfect, MainGame.cal_script.Get());
+		Assert.Equal(1, SystemControl.work.gw.ChainCount);
+		GameObject effect = LiveEffects()[0].gameObject;
+		Assert.True(World.Until(() => MainGame.judge_script.score.miss == 1, 120), "the L item was not missed");
+		Assert.Equal(0, SystemControl.work.gw.ChainCount);
+		Assert.Equal(Set("HP_EASY") - Set("DOWN_MISS"), SystemControl.work.ds.life);
+		Eat("BtnR", 1);
+		Eat("BtnL", 3);
+		// The first PERFECT's effect went back to the pool after its run and is handed out again.
+		Assert.Same(effect, LiveEffects()[0].gameObject);
+		JudgeDisplay.JudgementCounter n = MainGame.judge_script.score;
+		Assert.Equal(new[] { 2, 0, 1, 0, 1 }, new[] { n.perfect, n.great, n.good, n.bad, n.miss });
+		Assert.Equal(2 * perfect + good, MainGame.cal_script.Get());
+		Assert.Equal(2, SystemControl.work.gw.ChainCount);
+		Assert.Equal(Set("HP_EASY") - Set("DOWN_MISS"), SystemControl.work.ds.life);
+		PlayUntilResult();
+
+		int per = (2 * Set("RANK_JUDGE_PERFECT") + Set("RANK_JUDGE_GOOD") + Set("RANK_JUDGE_MISS")) * 100 / (4 * Set("RANK_JUDGE_PERFECT"));
+		int rank = per >= Set("FEEL_RANK_A") ? 4 : per >= Set("FEEL_RANK_B") ? 3 : per >= Set("FEEL_RANK_C") ? 2 : 1;
+		Transform result = MainGame.main.work.game_object[0].transform;
+		for (int r = 1; r <= 4; r++) Assert.Equal(r == rank, result.Find("Rank/" + "CBAS"[r - 1]).GetComponent<SpriteRenderer>().enabled);
+		GameData saved = Saved();
+		Assert.Equal(2 * perfect + good, saved.score[0][0]);
+		Assert.Equal(rank | 1 << 12 | 1 << 13 | 1 << 16, saved.song_unlock[0]);
+		Assert.True(Submitted(2 * perfect + good));
+	}
+
+	// Jobs 14, 13 and 17: signed out, eating every item earns the full-eat achievement; the result keeps it and the
+	// score pending; Twitter passes a picture to the share intent and the result answers again: Home shows the
+	// interstitial and loads Select. Once signed in, UnlockBackupAchievement sends both.
+	[Fact]
+	public void SignedOutResultSharesKeepsPendingAndSendsOnSignIn()
+	{
+		World.Boot();
+		SystemControl.achievement.SignOut();
+		StartSong(0);
+		PlayUntilResult("BtnR", 3, "BtnL", 3, "BtnR", 3, "BtnL", 3);
+		int score = MainGame.cal_script.Get();
+		GameData saved = Saved();
+		Assert.True(saved.achievement[7]);
+		Assert.Equal(new[] { score, 0, 0 }, new[] { saved.lead_score, saved.lead_song, saved.lead_diff });
+		Assert.Empty(Gpm.SentAchievements);
+		Assert.False(Submitted(score));
+
+		World.Tap(GameObject.Find("Twitter"));
+		Assert.True(World.Until(() => MainGame.main.work.step == 4, 600), "the share did not come back to the result");
+		Assert.Contains(Host.Log, l => l.StartsWith("StartShareIntent twi") && !l.Contains("(image 0 "));
+		World.Tap(GameObject.Find("Home"));
+		Assert.Contains(Host.Log, l => l.StartsWith("NendAdInterstitial: Show"));
+		Assert.True(World.Until(() => Application.loadedLevelName == "Select", 60), "Home did not load Select");
+
+		SystemControl.achievement.SignIn();
+		SystemControl.achievement.UnlockBackupAchievement();
+		Assert.Contains(Id("Achievement", "Achievement07"), Gpm.SentAchievements);
+		Assert.True(Submitted(score));
+		Assert.False(SystemControl.backup.gamedata.achievement[7]);
+	}
+
+	// Job 11: MenuBtn opens Stop and the game stands still; Back goes on; Restart shows the title again with
+	// nothing left of the play; Home loads Select.
+	[Fact]
+	public void PauseMenuGoesOnRestartsAndGoesHome()
+	{
+		World.Boot();
+		StartSong(0);
+		World.Tap("MenuBtn");
+		Assert.True(World.Until(() => GameObject.Find("Back") != null, 5), "Stop did not open");
+		float time = MainGame.item_mgr.control.total_time;
+		World.Step(10);
+		Assert.Equal(time, MainGame.item_mgr.control.total_time);
+		World.Tap("Back");
+		World.Step();
+		Assert.False(SystemControl.sys.IsPaused());
+		Assert.Null(GameObject.Find("Back"));
+		World.Step();
+		Assert.True(MainGame.item_mgr.control.total_time > time);
+
+		World.Tap("MenuBtn");
+		Assert.True(World.Until(() => GameObject.Find("Restart") != null, 5), "Stop did not open again");
+		World.Tap("Restart");
+		Assert.True(World.Until(() => Mode == MainGame.MenuMode.DISPSONG, 5), "Restart did not start the song again");
+		Assert.False(SystemControl.sys.IsPaused());
+		Assert.Empty(GameObject.FindGameObjectWithTag("ReuseBox").GetComponentsInChildren<Item>());
+		Assert.True(World.Until(() => Mode == MainGame.MenuMode.INGAME, 240));
+
+		World.Tap("MenuBtn");
+		Assert.True(World.Until(() => GameObject.Find("Home") != null, 5));
+		World.Tap("Home");
+		Assert.True(World.Until(() => Application.loadedLevelName == "Select", 60), "Home did not load Select");
+		Assert.False(SystemControl.sys.IsPaused());
+	}
+
+	// Job 12: on Hard, missing every item empties the life: GameOver comes, and Play tries the song again.
+	[Fact]
+	public void MissingEveryItemBringsGameOverAndPlayRetries()
+	{
+		World.Boot();
+		StartSong(2);
+		Assert.True(World.Until(() => Mode == MainGame.MenuMode.GAMEOVER, 400), "no game over");
+		Assert.Equal(0, SystemControl.work.ds.life);
+		Assert.True(World.Until(() => GameObject.Find("Play") != null, 5), "GameOver did not open");
+		World.Tap("Play");
+		Assert.Null(GameObject.Find("Play"));
+		Assert.True(World.Until(() => Mode == MainGame.MenuMode.INGAME, 240), "Play did not start the song again");
+		Assert.Equal(Set("HP_HARD"), SystemControl.work.ds.life);
+	}
+
+	// Job 21: suspended on the title, the BGM pauses; suspended during play, the game pauses.
+	[Fact]
+	public void SuspendPausesTheBgmOnTitleAndTheGameInPlay()
+	{
+		World.Boot();
+		Scenes.TitleScenes();
+		World.Load("Title");
+		AudioSource bgm = SystemControl.sound.GetComponent<AudioSource>();
+		Assert.True(bgm.isPlaying);
+		Host.Suspend();
+		Assert.False(bgm.isPlaying);
+		Host.ResumeApp();
+
+		StartSong(0);
+		Host.Suspend();
+		Host.ResumeApp();
+		Assert.True(SystemControl.sys.IsPaused());
+		float time = MainGame.item_mgr.control.total_time;
+		Assert.True(World.Until(() => GameObject.Find("Back") != null, 5), "the pause menu did not open");
+		Assert.Equal(time, MainGame.item_mgr.control.total_time);
+	}
+}
