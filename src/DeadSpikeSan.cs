@@ -933,7 +933,7 @@ public class DeadSpikeSan : MonoBehaviour {
 			}
 
 			//BAD判定はペナルティだよ
-			if (res == 0) {
+			if (res == 1) {
 				MainGame.ds_script.Damage(SystemControl.backup.setting.getInteger("DOWN_BAD"));
 			}
 		}

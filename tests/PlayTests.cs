@@ -37,6 +37,14 @@ public class PlayTests
 		return GameObject.FindGameObjectWithTag("ReuseBox").GetComponentsInChildren<MarkerEffect>();
 	}
 
+	// Waits for the pause menu (Stop) and taps its button.
+	static void Pause(string button)
+	{
+		Assert.True(World.Until(() => MainGame.main.work.pause_step == 2, 5), "Stop did not open");
+		World.Tap(MainGame.main.work.pause_object.transform.Find(button).gameObject);
+		World.Step();
+	}
+
 	// Song 1 at the difficulty, as StageSelect sets it, then InGame until the title has gone and the items come.
 	static void StartSong(int difficult)
 	{
@@ -64,14 +72,15 @@ public class PlayTests
 		Assert.True(World.Until(() => MainGame.main.work.step == 4, 400), "the result did not open");
 	}
 
-	// Jobs 10 and 13: song 1 Easy (R, L, R, L) played PERFECT, missed, GOOD, PERFECT; the result ranks it by the
+	// Jobs 10 and 13: song 1 Easy (R, L, R, L) played PERFECT, missed, BAD, PERFECT; the result ranks it by the
 	// settings' weights, saves the best score and opens Normal, and sends the score to the leaderboard.
 	[Fact]
 	public void ChartIsRatedClearsAndResultIsRankedSavedAndSubmitted()
 	{
 		World.Boot();
 		StartSong(0);
-		int perfect = Set("ITEM_R") * Set("EAT_PERFECT") / 100, good = Set("ITEM_R") * Set("EAT_GOOD") / 100;
+		// Calories as the game counts them, in floats: ITEM_R times the rating's percentage.
+		int perfect = (int)(Set("ITEM_R") * (Set("EAT_PERFECT") * 0.01f)), bad = (int)(Set("ITEM_R") * (Set("EAT_BAD") * 0.01f));
 		Eat("BtnR", 3);
 		Assert.Equal(perfect, MainGame.cal_script.Get());
 		Assert.Equal(1, SystemControl.work.gw.ChainCount);
@@ -79,25 +88,27 @@ public class PlayTests
 		Assert.True(World.Until(() => MainGame.judge_script.score.miss == 1, 120), "the L item was not missed");
 		Assert.Equal(0, SystemControl.work.gw.ChainCount);
 		Assert.Equal(Set("HP_EASY") - Set("DOWN_MISS"), SystemControl.work.ds.life);
-		Eat("BtnR", 1);
+		Eat("BtnR", 0);
+		// A BAD breaks the combo and costs DOWN_BAD.
+		Assert.Equal(0, SystemControl.work.gw.ChainCount);
+		Assert.Equal(Set("HP_EASY") - Set("DOWN_MISS") - Set("DOWN_BAD"), SystemControl.work.ds.life);
 		Eat("BtnL", 3);
 		// The first PERFECT's effect went back to the pool after its run and is handed out again.
 		Assert.Same(effect, LiveEffects()[0].gameObject);
 		JudgeDisplay.JudgementCounter n = MainGame.judge_script.score;
-		Assert.Equal(new[] { 2, 0, 1, 0, 1 }, new[] { n.perfect, n.great, n.good, n.bad, n.miss });
-		Assert.Equal(2 * perfect + good, MainGame.cal_script.Get());
-		Assert.Equal(2, SystemControl.work.gw.ChainCount);
-		Assert.Equal(Set("HP_EASY") - Set("DOWN_MISS"), SystemControl.work.ds.life);
+		Assert.Equal(new[] { 2, 0, 0, 1, 1 }, new[] { n.perfect, n.great, n.good, n.bad, n.miss });
+		Assert.Equal(2 * perfect + bad, MainGame.cal_script.Get());
+		Assert.Equal(1, SystemControl.work.gw.ChainCount);
 		PlayUntilResult();
 
-		int per = (2 * Set("RANK_JUDGE_PERFECT") + Set("RANK_JUDGE_GOOD") + Set("RANK_JUDGE_MISS")) * 100 / (4 * Set("RANK_JUDGE_PERFECT"));
+		int per = (2 * Set("RANK_JUDGE_PERFECT") + Set("RANK_JUDGE_BAD") + Set("RANK_JUDGE_MISS")) * 100 / (4 * Set("RANK_JUDGE_PERFECT"));
 		int rank = per >= Set("FEEL_RANK_A") ? 4 : per >= Set("FEEL_RANK_B") ? 3 : per >= Set("FEEL_RANK_C") ? 2 : 1;
 		Transform result = MainGame.main.work.game_object[0].transform;
 		for (int r = 1; r <= 4; r++) Assert.Equal(r == rank, result.Find("Rank/" + "CBAS"[r - 1]).GetComponent<SpriteRenderer>().enabled);
 		GameData saved = Saved();
-		Assert.Equal(2 * perfect + good, saved.score[0][0]);
+		Assert.Equal(2 * perfect + bad, saved.score[0][0]);
 		Assert.Equal(rank | 1 << 12 | 1 << 13 | 1 << 16, saved.song_unlock[0]);
-		Assert.True(Submitted(2 * perfect + good));
+		Assert.True(Submitted(2 * perfect + bad));
 	}
 
 	// Jobs 14, 13 and 17: signed out, eating every item earns the full-eat achievement; the result keeps it and the
@@ -139,28 +150,25 @@ public class PlayTests
 		World.Boot();
 		StartSong(0);
 		World.Tap("MenuBtn");
-		Assert.True(World.Until(() => GameObject.Find("Back") != null, 5), "Stop did not open");
+		World.Step(10);
 		float time = MainGame.item_mgr.control.total_time;
 		World.Step(10);
 		Assert.Equal(time, MainGame.item_mgr.control.total_time);
-		World.Tap("Back");
-		World.Step();
+		Pause("Back");
 		Assert.False(SystemControl.sys.IsPaused());
-		Assert.Null(GameObject.Find("Back"));
+		Assert.True(MainGame.main.work.pause_object == null);
 		World.Step();
 		Assert.True(MainGame.item_mgr.control.total_time > time);
 
 		World.Tap("MenuBtn");
-		Assert.True(World.Until(() => GameObject.Find("Restart") != null, 5), "Stop did not open again");
-		World.Tap("Restart");
+		Pause("Restart");
 		Assert.True(World.Until(() => Mode == MainGame.MenuMode.DISPSONG, 5), "Restart did not start the song again");
 		Assert.False(SystemControl.sys.IsPaused());
 		Assert.Empty(GameObject.FindGameObjectWithTag("ReuseBox").GetComponentsInChildren<Item>());
 		Assert.True(World.Until(() => Mode == MainGame.MenuMode.INGAME, 240));
 
 		World.Tap("MenuBtn");
-		Assert.True(World.Until(() => GameObject.Find("Home") != null, 5));
-		World.Tap("Home");
+		Pause("Home");
 		Assert.True(World.Until(() => Application.loadedLevelName == "Select", 60), "Home did not load Select");
 		Assert.False(SystemControl.sys.IsPaused());
 	}
@@ -180,25 +188,25 @@ public class PlayTests
 		Assert.Equal(Set("HP_HARD"), SystemControl.work.ds.life);
 	}
 
-	// Job 21: suspended on the title, the BGM pauses; suspended during play, the game pauses.
+	// Job 21: suspended during play, the game pauses (the pause menu opens); suspended on the title, the BGM pauses.
 	[Fact]
-	public void SuspendPausesTheBgmOnTitleAndTheGameInPlay()
+	public void SuspendPausesTheGameInPlayAndTheBgmOnTitle()
 	{
 		World.Boot();
-		Scenes.TitleScenes();
+		StartSong(0);
+		Host.Suspend();
+		Host.ResumeApp();
+		Assert.True(SystemControl.sys.IsPaused());
+		float time = MainGame.item_mgr.control.total_time;
+		Pause("Back");
+		Assert.Equal(time, MainGame.item_mgr.control.total_time);
+
 		World.Load("Title");
 		AudioSource bgm = SystemControl.sound.GetComponent<AudioSource>();
 		Assert.True(bgm.isPlaying);
 		Host.Suspend();
 		Assert.False(bgm.isPlaying);
 		Host.ResumeApp();
-
-		StartSong(0);
-		Host.Suspend();
-		Host.ResumeApp();
-		Assert.True(SystemControl.sys.IsPaused());
-		float time = MainGame.item_mgr.control.total_time;
-		Assert.True(World.Until(() => GameObject.Find("Back") != null, 5), "the pause menu did not open");
-		Assert.Equal(time, MainGame.item_mgr.control.total_time);
+		Assert.True(bgm.isPlaying);
 	}
 }

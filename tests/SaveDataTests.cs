@@ -22,6 +22,7 @@ public class SaveDataTests
 		Assert.Equal(0, g.lead_score);
 	}
 
+	// A save written by one BackupControl is read by the next; a missing or unreadable one starts new.
 	[Fact]
 	public void SaveIsReadBackByTheNextStartAndAMissingOrBrokenSaveStartsNew()
 	{
@@ -57,6 +58,7 @@ public class SaveDataTests
 		AssertNewSave(new GameObject("Broken").AddComponent<BackupControl>().gamedata);
 	}
 
+	// Every key the code reads is in Datas/Setting and parses as its reader (getInteger/getFloat) wants.
 	[Fact]
 	public void EveryKeyTheCodeReadsIsInTheSettingsFileAsItsReaderWantsIt()
 	{

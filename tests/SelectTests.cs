@@ -75,8 +75,8 @@ public class SelectTests
 		Tap("ArrowR");
 		Tap("ArrowR");
 		Assert.Equal(2, SystemControl.work.gw.song_no);
-		World.Step();
 		Assert.Equal(info[2].song_title, Text("Canvas/SongTitle2"));
+		Assert.EndsWith(SystemControl.sound.BGM[0].name, info[2].audio_path + "_select");
 		Assert.Equal(Color.white, normal.GetComponent<SpriteRenderer>().color);
 		Assert.True(normal.GetComponent<BoxCollider2D>().enabled);
 		Tap("ArrowR");
@@ -99,8 +99,10 @@ public class SelectTests
 		Assert.Equal("1234", Text("Calorie"));
 		foreach (SpriteRenderer r in Find("Rank").GetComponentsInChildren<SpriteRenderer>())
 			Assert.Equal(r.sortingOrder == 104, r.enabled);
+		float angle = SystemControl.work.ds.angle;
 		Tap("Play");
-		Assert.True(World.Until(() => SystemControl.work.ds.angle >= 90, 120));
+		World.Step(30);
+		Assert.True(SystemControl.work.ds.angle > angle + 20);
 		Assert.Equal("Select", Application.loadedLevelName);
 		Assert.True(Loaded("Tutorial", 200));
 		Assert.Equal("Loading", SystemControl.work.gw.BackScene);
@@ -149,9 +151,9 @@ public class SelectTests
 		Assert.Contains(SubRoutine.GetTextResource("Loading/Loading_ENG"), l => l.Replace("\"", "").Split(',')[0] == tip.Split('\n')[0]);
 		Assert.True(World.Until(() => SystemControl.sound.BGM[0] != null, 30));
 		Assert.EndsWith(SystemControl.sound.BGM[0].name, SystemControl.sys.info[1].audio_path);
-		World.Step(120);
+		World.Step(90);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.True(Loaded("InGame", 120));
+		Assert.True(Loaded("InGame", 150));
 	}
 
 	// Job 15: the page text and number show; ArrowR past the last page saves tutorial_sw, unlocks

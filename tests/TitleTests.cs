@@ -27,6 +27,7 @@ public class TitleTests
 		return (root == null ? GameObject.Find(path).transform : root.Find(path)).GetComponent<Text>();
 	}
 
+	// Jobs 1 and 3: boot waits for the language that LanguageMenu saves, then loads the songs and texts.
 	[Fact]
 	public void BootWaitsForTheLanguageThenLoadsSongsAndTextsSignedInOnMakerLogo()
 	{
@@ -57,6 +58,7 @@ public class TitleTests
 		Assert.Equal("ENG", SystemControl.sys.GetLanguage());
 	}
 
+	// Job 2: MakerLogo applies the saved volumes, and its animation's end brings Title.
 	[Fact]
 	public void LogoAppliesTheSavedVolumesAndItsEndBringsTitle()
 	{
@@ -71,6 +73,7 @@ public class TitleTests
 		Assert.True(World.Until(() => Application.loadedLevelName == "Title", 30));
 	}
 
+	// Job 4: the intro types and a tap skips a row; the exit dialog cancels or quits; Start loads Select.
 	[Fact]
 	public void TitleTypesTheIntroSkipsRowsOnTapAndStartsOrExits()
 	{
@@ -88,11 +91,10 @@ public class TitleTests
 		World.Tap(t1.gameObject);
 		Assert.Equal(rows[1], t2.text);
 
-		SpriteRenderer back = GameObject.Find("TitleBack").GetComponent<SpriteRenderer>();
-		for (int i = 0; i < 60 && back.color.a < 1; i++) World.Tap(t1.gameObject);
-		World.Step();
-		Assert.False(t1.enabled);
-		Assert.NotNull(GameObject.Find("Start"));
+		// The title prefab stays inactive until the title has faded in.
+		for (int i = 0; i < 60 && GameObject.Find("Start") == null; i++) World.Tap(t1.gameObject);
+		Assert.False(t1.enabled || t2.enabled);
+		Assert.Equal(Color.white, GameObject.Find("TitleBack").GetComponent<SpriteRenderer>().color);
 
 		World.Key(KeyCode.Escape);
 		Assert.True(SystemControl.sys.IsPaused());
@@ -111,6 +113,7 @@ public class TitleTests
 		Assert.True(World.Until(() => Application.loadedLevelName == "Select", 120));
 	}
 
+	// Job 5: sign-in toggle, credits with achievement 13, code entry (empty, wrong, right), gallery.
 	[Fact]
 	public void TitleMenuSignInCreditCodeAndGallery()
 	{
@@ -173,6 +176,7 @@ public class TitleTests
 		Assert.True(World.Until(() => picture.color.r == 1, 30));
 	}
 
+	// Job 20: the interstitial scene goes to Select once the ad has reported its end.
 	[Fact]
 	public void AdvertiseGoesToSelectOnceTheAdHasEnded()
 	{

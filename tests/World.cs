@@ -37,7 +37,13 @@ static class World
 		GameObject go = parent;
 		foreach (string name in path.Split('/'))
 		{
-			Transform child = go == null ? null : go.transform.Find(name);
+			Transform child;
+			if (go == null)
+			{
+				GameObject root = GameObject.Find("/" + name);
+				child = root == null ? null : root.transform;
+			}
+			else child = go.transform.Find(name);
 			if (child == null)
 			{
 				GameObject made = new GameObject(name);

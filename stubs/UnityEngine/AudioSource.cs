@@ -48,7 +48,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!playing || current == null) return false;
+				if (!playing || current == null || Engine.suspended) return false;
 				if (loop) return true;
 				return offset + Time.realtimeSinceStartup - startedAt < current.length;
 			}

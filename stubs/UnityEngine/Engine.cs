@@ -721,8 +721,12 @@ namespace UnityEngine
 			}
 		}
 
+		// While the app is suspended the player stands still, so no sound plays.
+		internal static bool suspended;
+
 		internal static void Pause(bool paused)
 		{
+			suspended = paused;
 			foreach (MonoBehaviour mb in Behaviours())
 				if (Object.Alive(mb) && mb.awoken && mb.gameObject.activeInHierarchy) SendWithValue(mb, "OnApplicationPause", paused);
 		}
@@ -762,6 +766,7 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			timedDestroys.Clear();
 			pendingLevel = null;
+			suspended = false;
 			inFrame = false;
 			inEndOfFrame = false;
 			log.Clear();

@@ -122,10 +122,11 @@ static partial class Scenes
 			World.Obj(ds, "EffectAdd", typeof(Animator));
 			World.Obj(ds, "Aura");
 			World.Obj("Ragna", typeof(SpriteRenderer), typeof(Animator), typeof(RagnaSan));
-			PlayTag(World.Obj("Score", typeof(CalorieDisplay)), "UIScore");
-			World.Obj("Score/Calorie", typeof(Text));
-			PlayTag(World.Obj("Life", typeof(LifeDisplay)), "UILife");
-			World.Obj("Life/Mask", typeof(SpriteRenderer));
+			GameObject score = World.Obj("Score", typeof(CalorieDisplay)), life = World.Obj("Life", typeof(LifeDisplay));
+			PlayTag(score, "UIScore");
+			World.Obj(score, "Calorie", typeof(Text));
+			PlayTag(life, "UILife");
+			World.Obj(life, "Mask", typeof(SpriteRenderer));
 			GameObject chain = World.Obj("Chain", typeof(Animator), typeof(ChainDisplay));
 			PlayTag(chain, "UIChain");
 			foreach (string c in new[] { "Chain", "ChainName", "ChainValue100", "ChainValue10", "ChainValue1" })
@@ -136,8 +137,9 @@ static partial class Scenes
 			GameObject od = World.Obj("OverDrive", typeof(ODDisplay));
 			foreach (string o in new[] { "Light/Right", "Light/Left", "Mask/Mask", "Mask/Full", "Back/Right", "Back/Left", "Center/Right", "Center/Left", "Meter" })
 				World.Obj(od, o, typeof(SpriteRenderer));
-			foreach (string t in new[] { "SongTitle1", "SongTitle2", "SongMin" }) World.Obj("SongTitle/Canvas/" + t, typeof(Text));
-			World.Obj("SongTitle/Black", typeof(SpriteRenderer));
+			GameObject title = World.Obj("SongTitle");
+			foreach (string t in new[] { "SongTitle1", "SongTitle2", "SongMin" }) World.Obj(title, "Canvas/" + t, typeof(Text));
+			World.Obj(title, "Black", typeof(SpriteRenderer));
 			PlayBtn(null, "MenuBtn", 7, 4);
 			GameObject cam = World.Camera();
 			cam.AddComponent<CameraControl>();

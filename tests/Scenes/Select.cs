@@ -114,8 +114,8 @@ static partial class Scenes
 		return r.AddComponent<RestoreMenu>();
 	}
 
-	// The options panel (Prefabs/UI/Option), also opened by the pause menu: Selection holds BGM_Off01-05, SE_Off01-05
-	// and Target_Off01-05 at sorting orders 31000-31014.
+	// The options panel (Prefabs/UI/Option), also opened by the pause menu: Selection holds
+	// BGM_Off01-05, SE_Off01-05 and Target_Off01-05 at sorting orders 31000-31014.
 	public static void SelectOptionPrefab(GameObject r)
 	{
 		string[] rows = { "BGM_Off", "SE_Off", "Target_Off" };
