@@ -1,10 +1,9 @@
 // Part of the Unity engine stand-in (not the engine): Java classes; only the game's JavaSubRoutine.GetLocale answers.
-using System;
 using System.Globalization;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal readonly string className;
 
@@ -17,12 +16,6 @@ namespace UnityEngine
 			Debug.Log("AndroidJavaClass " + className + "." + methodName + " is not available here");
 			return default(T);
 		}
-
-		public void CallStatic(string methodName, params object[] args) { CallStatic<object>(methodName, args); }
-		public T GetStatic<T>(string fieldName) { return default(T); }
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void Call(string methodName, params object[] args) { }
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -21,11 +21,7 @@ namespace UnityEngine
 
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public int priority { get; set; } = 128;
-		public bool ignoreListenerPause { get; set; }
 
 		// Played seconds; a looping clip wraps, another one ends at its length.
 		public float time
@@ -36,11 +32,6 @@ namespace UnityEngine
 				float t = offset + (playing ? (float)(Time.realtimeSinceStartup - startedAt) : 0f);
 				if (loop && current.length > 0f) return t % current.length;
 				return Mathf.Min(t, current.length);
-			}
-			set
-			{
-				offset = value;
-				startedAt = Time.realtimeSinceStartup;
 			}
 		}
 
@@ -63,8 +54,6 @@ namespace UnityEngine
 			playing = true;
 		}
 
-		public void Play(ulong delay) { Play(); }
-
 		public void Stop()
 		{
 			playing = false;
@@ -80,19 +69,6 @@ namespace UnityEngine
 			paused = true;
 		}
 
-		public void UnPause()
-		{
-			if (!paused || current == null) return;
-			paused = false;
-			startedAt = Time.realtimeSinceStartup;
-			playing = true;
-		}
-
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-
 		internal override void CopyStateTo(Component copy, Cloner cloner)
 		{
 			base.CopyStateTo(copy, cloner);
@@ -100,10 +76,7 @@ namespace UnityEngine
 			a.current = (AudioClip)cloner.Map(current);
 			a.loop = loop;
 			a.mute = mute;
-			a.playOnAwake = playOnAwake;
 			a.volume = volume;
-			a.pitch = pitch;
-			a.priority = priority;
 		}
 	}
 }

@@ -16,10 +16,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
-
-		internal void SetEnabledQuietly(bool value) { enabledFlag = value; }
-
 		internal override void CopyStateTo(Component copy, Cloner cloner)
 		{
 			((Behaviour)copy).enabledFlag = enabledFlag;

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public Vector2 size { get; set; } = Vector2.one;
 		public Vector2 offset { get; set; }
-		public Vector2 center { get { return offset; } set { offset = value; } }
 
 		public override bool OverlapPoint(Vector2 point)
 		{

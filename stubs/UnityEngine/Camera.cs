@@ -1,29 +1,17 @@
 // Part of the Unity engine stand-in (not the engine): an orthographic camera's view over the 1024x576 screen.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5f;
-		public bool orthographic { get; set; } = true;
-		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
 		public Rect pixelRect
 		{
 			get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); }
-			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
 		}
 
-		public int pixelWidth { get { return (int)pixelRect.width; } }
-		public int pixelHeight { get { return (int)pixelRect.height; } }
 		public float aspect { get { Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; } }
 
 		// The first enabled camera tagged MainCamera on an active object.
@@ -37,19 +25,6 @@ namespace UnityEngine
 					if (cam != null && cam.enabled && cam.CompareTag("MainCamera")) return cam;
 				}
 				return null;
-			}
-		}
-
-		public static Camera current { get { return main; } }
-
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (Component c in Engine.ActiveComponents())
-					if (c is Camera && ((Camera)c).enabled) list.Add((Camera)c);
-				return list.ToArray();
 			}
 		}
 
@@ -82,42 +57,13 @@ namespace UnityEngine
 			return new Vector3(w != 0f ? (local.x / w + 1f) / 2f : 0f, h != 0f ? (local.y / h + 1f) / 2f : 0f, local.z);
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			Rect p = pixelRect;
-			return new Vector3((position.x - p.x) / p.width, (position.y - p.y) / p.height, position.z);
-		}
-
-		public Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			Rect p = pixelRect;
-			return new Vector3(p.x + position.x * p.width, p.y + position.y * p.height, position.z);
-		}
-
-		public void Render() { }
-
 		internal override void CopyStateTo(Component copy, Cloner cloner)
 		{
 			base.CopyStateTo(copy, cloner);
 			Camera c = (Camera)copy;
 			c.orthographicSize = orthographicSize;
-			c.orthographic = orthographic;
-			c.fieldOfView = fieldOfView;
 			c.nearClipPlane = nearClipPlane;
-			c.farClipPlane = farClipPlane;
-			c.depth = depth;
-			c.cullingMask = cullingMask;
-			c.backgroundColor = backgroundColor;
-			c.clearFlags = clearFlags;
 			c.rect = rect;
 		}
-	}
-
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
 	}
 }

@@ -62,7 +62,7 @@ namespace UnityEngine
 			to.layer = from.layer;
 			to.activeFlag = from.activeFlag;
 			map[from] = to;
-			if (source is RectTransform) Engine.UseRectTransform(to).CopyLayout((RectTransform)source);
+			if (source is RectTransform) Engine.UseRectTransform(to);
 			map[source] = to.transformComponent;
 			to.transformComponent.CopyLocal(source);
 			if (parent != null)

@@ -23,9 +23,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
 
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<Invocation> invocations = new List<Invocation>();
-		static readonly List<Object> destroyQueue = new List<Object>();
-		static readonly List<KeyValuePair<Object, double>> timedDestroys = new List<KeyValuePair<Object, double>>();
 		static string pendingLevel;
 
 		internal static bool inFrame;
@@ -38,14 +35,6 @@ namespace UnityEngine
 
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messageCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static readonly object[] noArgs = new object[0];
-
-		sealed class Invocation
-		{
-			public MonoBehaviour owner;
-			public string method;
-			public double due;
-			public float repeat;
-		}
 
 		internal static bool BuildingTemplate { get { return templateDepth > 0; } }
 
@@ -71,10 +60,8 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-				{
-					if (t != null && (typeof(Transform).IsAssignableFrom(t) || go.GetComponent(t) == null)) CreateComponent(go, t);
-				}
+				Type t = req.m_Type0;
+				if (t != null && (typeof(Transform).IsAssignableFrom(t) || go.GetComponent(t) == null)) CreateComponent(go, t);
 			}
 
 			GameObject previous = constructingOwner;
@@ -126,16 +113,6 @@ namespace UnityEngine
 			go.transformComponent = rt;
 			old.destroyed = true;
 			return rt;
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null) return t;
-			}
-			return null;
 		}
 
 		// ---- batches: Awake waits until every object of a scene build or a copy exists ----
@@ -329,7 +306,7 @@ namespace UnityEngine
 			{
 				object result = m.Invoke(mb, args);
 				IEnumerator routine = result as IEnumerator;
-				if (routine != null && Object.Alive(mb)) StartCoroutine(mb, routine, null);
+				if (routine != null && Object.Alive(mb)) StartCoroutine(mb, routine);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -356,7 +333,7 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!Object.Alive(owner) || owner.gameObject.isTemplate || !owner.gameObject.activeInHierarchy)
@@ -364,7 +341,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine(owner, routine, methodName);
+			Coroutine c = new Coroutine(owner, routine);
 			coroutines.Add(c);
 			Advance(c);
 			return c;
@@ -422,23 +399,14 @@ namespace UnityEngine
 			c.waiters.Clear();
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Coroutine routine, IEnumerator enumerator, string methodName)
+		static void KillCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (!ReferenceEquals(c.owner, owner)) continue;
-				if (routine != null && !ReferenceEquals(c, routine)) continue;
-				if (enumerator != null && !ReferenceEquals(c.routine, enumerator)) continue;
-				if (methodName != null && c.methodName != methodName) continue;
 				c.finished = true;
 				coroutines.Remove(c);
 			}
-		}
-
-		static void KillCoroutines(MonoBehaviour owner)
-		{
-			StopCoroutines(owner, null, null, null);
-			CancelInvoke(owner, null);
 		}
 
 		static void RunCoroutines(bool endOfFrame)
@@ -466,56 +434,7 @@ namespace UnityEngine
 			}
 		}
 
-		// ---- Invoke ----
-
-		internal static void ScheduleInvoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			Invocation inv = new Invocation();
-			inv.owner = owner;
-			inv.method = method;
-			inv.due = Time.timeExact + time;
-			inv.repeat = repeat;
-			invocations.Add(inv);
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invocations.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invocations.Exists(i => ReferenceEquals(i.owner, owner) && i.method == method);
-		}
-
-		static void RunInvocations()
-		{
-			foreach (Invocation inv in invocations.ToArray())
-			{
-				if (!invocations.Contains(inv) || Time.timeExact < inv.due) continue;
-				if (!Object.Alive(inv.owner))
-				{
-					invocations.Remove(inv);
-					continue;
-				}
-				if (inv.repeat > 0f) inv.due += inv.repeat;
-				else invocations.Remove(inv);
-				if (inv.owner.enabled && inv.owner.gameObject.activeInHierarchy) Send(inv.owner, inv.method);
-			}
-		}
-
 		// ---- destruction ----
-
-		internal static void Destroy(Object obj, float delay)
-		{
-			if (!Object.Alive(obj)) return;
-			if (delay > 0f)
-			{
-				timedDestroys.Add(new KeyValuePair<Object, double>(obj, Time.timeExact + delay));
-				return;
-			}
-			if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
-		}
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -591,23 +510,6 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
-		static void RunDestroys()
-		{
-			for (int i = timedDestroys.Count - 1; i >= 0; i--)
-			{
-				if (Time.timeExact < timedDestroys[i].Value) continue;
-				Object o = timedDestroys[i].Key;
-				timedDestroys.RemoveAt(i);
-				if (!destroyQueue.Contains(o)) destroyQueue.Add(o);
-			}
-			while (destroyQueue.Count > 0)
-			{
-				Object[] list = destroyQueue.ToArray();
-				destroyQueue.Clear();
-				foreach (Object o in list) DestroyNow(o);
-			}
-		}
-
 		// ---- scenes ----
 
 		internal static void LoadLevel(string name)
@@ -621,7 +523,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (Object.Alive(go) && go.transformComponent.parentTransform == null && !go.kept) DestroyGameObject(go, true);
 			Application.loadedLevelNameValue = name;
-			Time.levelLoadTime = Time.timeExact;
 			Log("LoadLevel " + name);
 			Action build;
 			if (!scenes.TryGetValue(name, out build)) return;
@@ -671,7 +572,6 @@ namespace UnityEngine
 				RunStarts();
 				foreach (MonoBehaviour mb in Behaviours())
 					if (Runs(mb) && mb.started) Send(mb, "Update");
-				RunInvocations();
 				RunCoroutines(false);
 				RunStarts();
 				foreach (MonoBehaviour mb in Behaviours())
@@ -681,7 +581,6 @@ namespace UnityEngine
 				inEndOfFrame = true;
 				RunCoroutines(true);
 				Application.WritePendingScreenshot();
-				RunDestroys();
 			}
 			finally
 			{
@@ -762,9 +661,6 @@ namespace UnityEngine
 			templateDepth = 0;
 			foreach (Coroutine c in coroutines) c.finished = true;
 			coroutines.Clear();
-			invocations.Clear();
-			destroyQueue.Clear();
-			timedDestroys.Clear();
 			pendingLevel = null;
 			suspended = false;
 			inFrame = false;

@@ -17,15 +17,7 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
-		public static bool touchSupported { get { return false; } }
-		public static bool mousePresent { get { return true; } }
 		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return new Touch[0]; } }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
-		public static string inputString { get { return ""; } }
-		public static bool anyKey { get { return held || frameKeys.Count > 0; } }
-		public static bool anyKeyDown { get { return frameDown || frameKeys.Count > 0; } }
 
 		public static Touch GetTouch(int index)
 		{
@@ -38,23 +30,6 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return frameKeys.Contains(key) || (key == KeyCode.Mouse0 && GetMouseButton(0)); }
 		public static bool GetKeyDown(KeyCode key) { return frameKeys.Contains(key) || (key == KeyCode.Mouse0 && frameDown); }
-		public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 && frameUp; }
-		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
-		public static bool GetButton(string buttonName) { return false; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
-
-		static KeyCode KeyFromName(string name)
-		{
-			KeyCode key;
-			string n = (name ?? "").Replace(" ", "");
-			return Enum.TryParse(n, true, out key) ? key : KeyCode.None;
-		}
 
 		// ---- fed by the Host ----
 

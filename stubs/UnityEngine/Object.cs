@@ -13,9 +13,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() { return instanceId; }
 
 		internal Object CopyAsset()
 		{
@@ -50,8 +47,6 @@ namespace UnityEngine
 
 		// ---- copies ----
 
-		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Instantiate(original, position, rotation);
@@ -61,12 +56,7 @@ namespace UnityEngine
 
 		// ---- destruction ----
 
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
-		public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Engine.Destroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -83,27 +73,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(Engine.SceneObjectsOfType(type)).ToArray(); }
-
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> list = new List<T>();
 			foreach (Object o in Engine.SceneObjectsOfType(typeof(T))) list.Add((T)o);
 			return list.ToArray();
 		}
-	}
-
-	[Flags]
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSave = 52,
-		HideAndDontSave = 61
 	}
 }

@@ -6,8 +6,6 @@ namespace UnityEngine
 	public sealed class Physics2D
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 4;
 
 		// Among enabled colliders on active objects under the point, the most recently created one.
 		public static Collider2D OverlapPoint(Vector2 point) { return OverlapPoint(point, DefaultRaycastLayers); }
@@ -17,18 +15,6 @@ namespace UnityEngine
 			Collider2D[] all = OverlapPointAll(point, layerMask);
 			return all.Length > 0 ? all[0] : null;
 		}
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask, float minDepth, float maxDepth)
-		{
-			foreach (Collider2D c in OverlapPointAll(point, layerMask))
-			{
-				float z = c.transform.position.z;
-				if (z >= minDepth && z <= maxDepth) return c;
-			}
-			return null;
-		}
-
-		public static Collider2D[] OverlapPointAll(Vector2 point) { return OverlapPointAll(point, DefaultRaycastLayers); }
 
 		// Newest first.
 		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask)

@@ -8,10 +8,8 @@ namespace UnityEngine
 		Material instance;
 
 		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-		public bool isVisible { get { return enabledFlag && gameObject.activeInHierarchy; } }
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
 
 		// The renderer's own copy, made on first use.
 		public Material material
@@ -25,31 +23,7 @@ namespace UnityEngine
 				}
 				return instance;
 			}
-			set
-			{
-				shared = value;
-				instance = value;
-			}
 		}
-
-		public Material sharedMaterial
-		{
-			get
-			{
-				if (shared == null) shared = new Material("Default");
-				return shared;
-			}
-			set
-			{
-				shared = value;
-				instance = null;
-			}
-		}
-
-		public Material[] materials { get { return new Material[] { material }; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] sharedMaterials { get { return new Material[] { sharedMaterial }; } set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; } }
-
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		internal override void CopyStateTo(Component copy, Cloner cloner)
 		{
@@ -59,7 +33,6 @@ namespace UnityEngine
 			r.instance = null;
 			r.sortingOrder = sortingOrder;
 			r.sortingLayerName = sortingLayerName;
-			r.sortingLayerID = sortingLayerID;
 		}
 	}
 }

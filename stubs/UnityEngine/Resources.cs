@@ -48,12 +48,10 @@ namespace UnityEngine
 				string file = TextFile(path);
 				if (file != null) return new TextAsset(LastPart(path), File.ReadAllBytes(file));
 			}
-			if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Texture2D) || type == typeof(Texture))
+			if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Texture2D))
 				return Placeholder(path, type);
 			return null;
 		}
-
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
@@ -72,7 +70,7 @@ namespace UnityEngine
 				list.AddRange(Sheet(path));
 				return list.ToArray();
 			}
-			if (type == typeof(AudioClip) || type == typeof(Texture2D) || type == typeof(Texture))
+			if (type == typeof(AudioClip) || type == typeof(Texture2D))
 			{
 				list.Add(Placeholder(path, type));
 				return list.ToArray();
@@ -95,7 +93,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
 
@@ -105,8 +102,6 @@ namespace UnityEngine
 			op.isDone = true;
 			return op;
 		}
-
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		// ---- helpers ----
 

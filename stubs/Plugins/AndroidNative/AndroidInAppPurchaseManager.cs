@@ -18,10 +18,10 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		if (paidByTest.Contains(SKU)) {
 			GooglePurchaseTemplate p = new GooglePurchaseTemplate(SKU, GooglePurchaseState.PURCHASED);
 			inventory.purchases.Add(p);
-			result = new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK, "paid", p);
+			result = new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK, "paid");
 		}
 		else {
-			result = new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_BILLING_UNAVAILABLE, "no store answers here", null);
+			result = new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_BILLING_UNAVAILABLE, "no store answers here");
 		}
 		Debug.Log("AndroidInAppPurchaseManager: purchase " + SKU + " -> " + result.message);
 		if (ActionProductPurchased != null) {

@@ -3,11 +3,8 @@ using UnityEngine;
 
 public static class AndroidNative
 {
-	public static int logLevel;
-
 	public static void SetLogLevel(int level)
 	{
-		logLevel = level;
 	}
 
 	public static void StartShareIntent(string caption, string message, string subject, string media, string filter)

@@ -8,13 +8,11 @@ public class BillingResult
 
 	public int response;
 	public string message;
-	public GooglePurchaseTemplate purchase;
 
-	public BillingResult(int response, string message, GooglePurchaseTemplate purchase)
+	public BillingResult(int response, string message)
 	{
 		this.response = response;
 		this.message = message;
-		this.purchase = purchase;
 	}
 
 	public bool isSuccess {

@@ -1,10 +1,10 @@
-// Stand-in for the nend SDK's banner component: no ad loads here; it keeps the visible flag the game sets.
+// Stand-in for the nend SDK's banner component: no ad loads here; it only keeps whether it is shown.
 using UnityEngine;
 
 public class NendAdBanner : MonoBehaviour
 {
 	public NendAdBannerCallback Callback;
-	public bool visible = true;
+	public bool visible;
 
 	void Start()
 	{

@@ -2,7 +2,6 @@
 public interface NendAdInterstitialCallback
 {
 	void OnFinishLoadInterstitialAd(NendAdInterstitialStatusCode statusCode);
-	void OnClickInterstitialAd(NendAdInterstitialClickType clickType);
 	void OnShowInterstitialAd(NendAdInterstitialShowResult showResult);
 }
 
@@ -14,8 +13,6 @@ public enum NendAdInterstitialStatusCode
 
 public enum NendAdInterstitialClickType
 {
-	DOWNLOAD,
-	CLOSE
 }
 
 public enum NendAdInterstitialShowResult
