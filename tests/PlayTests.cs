@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -13,23 +10,11 @@ public class PlayTests
 		return SystemControl.backup.setting.getInteger(key);
 	}
 
-	static GameData Saved()
-	{
-		using (FileStream fs = File.OpenRead(Application.persistentDataPath + "/gamedata.xml"))
-			return (GameData)new XmlSerializer(typeof(GameData)).Deserialize(fs);
-	}
-
-	// The id that Datas/<file> gives to key.
-	static string Id(string file, string key)
-	{
-		return Array.Find(SubRoutine.GetTextResource("Datas/" + file), l => l.StartsWith(key + ",")).Split(',')[1].Replace("\"", "");
-	}
-
 	static GooglePlayManager Gpm { get { return SA_Singleton<GooglePlayManager>.instance; } }
 
 	static bool Submitted(int score)
 	{
-		return Gpm.SentScores.Exists(s => s.leaderboardId == Id("LeaderBoard", "LeaderBoard00") && s.score == score);
+		return Gpm.SentScores.Exists(s => s.leaderboardId == World.Id("LeaderBoard", "LeaderBoard00") && s.score == score);
 	}
 
 	static MarkerEffect[] LiveEffects()
@@ -105,7 +90,7 @@ public class PlayTests
 		int rank = per >= Set("FEEL_RANK_A") ? 4 : per >= Set("FEEL_RANK_B") ? 3 : per >= Set("FEEL_RANK_C") ? 2 : 1;
 		Transform result = MainGame.main.work.game_object[0].transform;
 		for (int r = 1; r <= 4; r++) Assert.Equal(r == rank, result.Find("Rank/" + "CBAS"[r - 1]).GetComponent<SpriteRenderer>().enabled);
-		GameData saved = Saved();
+		GameData saved = World.Saved();
 		Assert.Equal(2 * perfect + bad, saved.score[0][0]);
 		Assert.Equal(rank | 1 << 12 | 1 << 13 | 1 << 16, saved.song_unlock[0]);
 		Assert.True(Submitted(2 * perfect + bad));
@@ -122,7 +107,7 @@ public class PlayTests
 		StartSong(0);
 		PlayUntilResult("BtnR", 3, "BtnL", 3, "BtnR", 3, "BtnL", 3);
 		int score = MainGame.cal_script.Get();
-		GameData saved = Saved();
+		GameData saved = World.Saved();
 		Assert.True(saved.achievement[7]);
 		Assert.Equal(new[] { score, 0, 0 }, new[] { saved.lead_score, saved.lead_song, saved.lead_diff });
 		Assert.Empty(Gpm.SentAchievements);
@@ -137,7 +122,7 @@ public class PlayTests
 
 		SystemControl.achievement.SignIn();
 		SystemControl.achievement.UnlockBackupAchievement();
-		Assert.Contains(Id("Achievement", "Achievement07"), Gpm.SentAchievements);
+		Assert.Contains(World.Id("Achievement", "Achievement07"), Gpm.SentAchievements);
 		Assert.True(Submitted(score));
 		Assert.False(SystemControl.backup.gamedata.achievement[7]);
 	}

@@ -44,7 +44,7 @@ public class SaveDataTests
 		g.lead_song = 5;
 		backup.Save();
 
-		GameData r = new GameObject("Next").AddComponent<BackupControl>().gamedata;
+		GameData r = World.Saved();
 		Assert.NotSame(g, r);
 		Assert.Equal(g.song_unlock, r.song_unlock);
 		Assert.Equal(g.score, r.score);

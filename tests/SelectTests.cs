@@ -1,17 +1,9 @@
-using System.IO;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class SelectTests
 {
-	static GameData Saved()
-	{
-		using (FileStream fs = File.OpenRead(Application.persistentDataPath + "/gamedata.xml"))
-			return (GameData)new XmlSerializer(typeof(GameData)).Deserialize(fs);
-	}
-
 	static GameObject Find(string path)
 	{
 		GameObject go = GameObject.Find(path);
@@ -47,13 +39,7 @@ public class SelectTests
 	// The id of achievement no was sent to the signed-in player's account.
 	static bool Sent(int no)
 	{
-		foreach (string line in SubRoutine.GetTextResource("Datas/Achievement"))
-		{
-			string[] rs = line.Split(',');
-			if (rs[0] == string.Format("Achievement{0:D2}", no))
-				return SA_Singleton<GooglePlayManager>.instance.SentAchievements.Contains(rs[1].Replace("\"", ""));
-		}
-		return false;
+		return SA_Singleton<GooglePlayManager>.instance.SentAchievements.Contains(World.Id("Achievement", string.Format("Achievement{0:D2}", no)));
 	}
 
 	// Job 6: only the unlocked songs are listed and the arrows wrap; a closed difficulty is grey
@@ -134,8 +120,8 @@ public class SelectTests
 		Tap("Back");
 		Assert.False(SystemControl.sys.IsPaused());
 		Assert.Null(GameObject.Find("Selection"));
-		Assert.Equal(2, Saved().bgm_volume);
-		Assert.Equal(0, Saved().judge_pos);
+		Assert.Equal(2, World.Saved().bgm_volume);
+		Assert.Equal(0, World.Saved().judge_pos);
 		Assert.True(World.Until(() => GameObject.Find("ArrowR") != null, 10));
 	}
 
@@ -178,7 +164,7 @@ public class SelectTests
 		}
 		Assert.False(SystemControl.backup.gamedata.tutorial_sw);
 		Tap("PageArrow/ArrowR");
-		Assert.True(Saved().tutorial_sw);
+		Assert.True(World.Saved().tutorial_sw);
 		Assert.True(Sent(1));
 		Assert.True(Loaded("Loading", 60));
 	}
@@ -232,7 +218,7 @@ public class SelectTests
 		Tap("Music02");
 		Assert.Contains(text[9] + " " + items[1].title, Toasts());
 		Assert.Equal(text[7], Text("Price02"));
-		Assert.Equal(new[] { items[1].product_id }, Saved().purchased);
+		Assert.Equal(new[] { items[1].product_id }, World.Saved().purchased);
 	}
 
 	// Job 19 and issue 6: OK restores what the inventory holds, saves it and says it is done;
@@ -251,7 +237,7 @@ public class SelectTests
 		World.Step(2);
 		Transform result = menu.work.result.transform;
 		Assert.Equal(SystemControl.sys.common_text[12], result.Find("Window/CodeResult/Text").GetComponent<Text>().text);
-		Assert.Equal(new[] { id }, Saved().purchased);
+		Assert.Equal(new[] { id }, World.Saved().purchased);
 		World.Tap(result.Find("Window/OK").gameObject);
 		Assert.True(menu.IsEnded());
 		Assert.False(SystemControl.sys.IsPaused());

@@ -16,12 +16,6 @@ public class TitleTests
 
 	static GameData Save { get { return SystemControl.backup.gamedata; } }
 
-	// The save as the next start would read it.
-	static GameData Saved()
-	{
-		return new GameObject("Reader").AddComponent<BackupControl>().gamedata;
-	}
-
 	static Text UIText(Transform root, string path)
 	{
 		return (root == null ? GameObject.Find(path).transform : root.Find(path)).GetComponent<Text>();
@@ -41,7 +35,7 @@ public class TitleTests
 		Scenes.TitleLanguageMenu();
 		World.Tap("Language/Frame02");
 		Assert.Equal(0, Save.song_unlock[BackupControl.LANGUAGE]);
-		Assert.Equal(0, Saved().song_unlock[BackupControl.LANGUAGE]);
+		Assert.Equal(0, World.Saved().song_unlock[BackupControl.LANGUAGE]);
 		Assert.Equal("JPN", SystemControl.sys.GetLanguage());
 		Assert.True(World.Until(() => SystemControl.sys.IsEnd(), 60));
 		Assert.Equal(7, SystemControl.sys.info.Count);
@@ -54,7 +48,7 @@ public class TitleTests
 		UnityEngine.Object.DestroyImmediate(GameObject.Find("Language"));
 		Scenes.TitleLanguageMenu();
 		World.Tap("Language/Frame01");
-		Assert.Equal(4, Saved().song_unlock[BackupControl.LANGUAGE]);
+		Assert.Equal(4, World.Saved().song_unlock[BackupControl.LANGUAGE]);
 		Assert.Equal("ENG", SystemControl.sys.GetLanguage());
 	}
 
@@ -162,7 +156,7 @@ public class TitleTests
 			if (typed == "letmein") Assert.True(World.Until(() => password.enabled, 150));
 		}
 		Assert.Equal(4096, Save.song_unlock[6] & 4096);
-		Assert.Equal(4096, Saved().song_unlock[6] & 4096);
+		Assert.Equal(4096, World.Saved().song_unlock[6] & 4096);
 		Assert.True(World.Until(() => menu.work.step == 0, 150));
 
 		World.Tap("Gallery");

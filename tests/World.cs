@@ -27,6 +27,21 @@ static class World
 		if (language >= 0) Until(() => SystemControl.sys.IsEnd());
 	}
 
+	// The save as the next start reads it.
+	public static GameData Saved()
+	{
+		GameObject reader = new GameObject("Reader");
+		GameData saved = reader.AddComponent<BackupControl>().gamedata;
+		UnityEngine.Object.DestroyImmediate(reader);
+		return saved;
+	}
+
+	// The id that Resources/Datas/<file> gives to key (an achievement or a leaderboard).
+	public static string Id(string file, string key)
+	{
+		return Array.Find(SubRoutine.GetTextResource("Datas/" + file), l => l.StartsWith(key + ",")).Split(',')[1].Replace("\"", "");
+	}
+
 	public static GameObject Obj(string path, params Type[] components)
 	{
 		return Obj(null, path, components);
