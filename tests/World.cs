@@ -71,6 +71,14 @@ static class World
 		return go;
 	}
 
+	// A touchable sprite (a SpriteRenderer and a BoxCollider2D) at its own place (x, y) in the camera view.
+	public static GameObject Button(GameObject parent, string path, float x, float y)
+	{
+		GameObject go = Obj(parent, path, typeof(SpriteRenderer), typeof(BoxCollider2D));
+		go.transform.position = new Vector3(x, y, 0);
+		return go;
+	}
+
 	public static GameObject Camera()
 	{
 		GameObject cam = Obj("Main Camera", typeof(Camera));

@@ -5,17 +5,6 @@ using UnityEngine.UI;
 /// <summary>The play scene (InGame), its stage fields and scenery, and the pooled and UI prefabs it loads.</summary>
 static partial class Scenes
 {
-	static GameObject PlayAt(GameObject go, float x, float y)
-	{
-		go.transform.position = new Vector3(x, y, 0);
-		return go;
-	}
-
-	static GameObject PlayBtn(GameObject parent, string path, float x, float y)
-	{
-		return PlayAt(World.Obj(parent, path, typeof(SpriteRenderer), typeof(BoxCollider2D)), x, y);
-	}
-
 	static void PlayTag(GameObject go, string tag)
 	{
 		go.tag = tag;
@@ -77,22 +66,22 @@ static partial class Scenes
 		});
 		Host.RegisterPrefab("Prefabs/UI/GameOver", r =>
 		{
-			PlayBtn(r, "Play", -3, -2);
-			PlayBtn(r, "Home", 3, -2);
+			World.Button(r, "Play", -3, -2);
+			World.Button(r, "Home", 3, -2);
 		});
 		Host.RegisterPrefab("Prefabs/UI/Stop", r =>
 		{
 			r.AddComponent<PauseMenu>();
 			string[] b = { "Back", "Home", "Options", "Restart" };
-			for (int i = 0; i < b.Length; i++) PlayBtn(r, b[i], -6 + 4 * i, 0);
+			for (int i = 0; i < b.Length; i++) World.Button(r, b[i], -6 + 4 * i, 0);
 		});
 		Host.RegisterPrefab("Prefabs/UI/Result", r =>
 		{
 			foreach (string p in new[] { "ds_zoom", "Frame", "PlayRank/EASY", "PlayRank/NORMAL", "PlayRank/HARD", "Rank/S", "Rank/A", "Rank/B", "Rank/C" })
 				World.Obj(r, p, typeof(SpriteRenderer));
-			PlayBtn(r, "Home", -5, -3);
-			PlayBtn(r, "Facebook", 0, -3);
-			PlayBtn(r, "Twitter", 5, -3);
+			World.Button(r, "Home", -5, -3);
+			World.Button(r, "Facebook", 0, -3);
+			World.Button(r, "Twitter", 5, -3);
 			foreach (string p in new[] { "MAXCalorie", "MAXchain/chain", "SongTitle", "StageClear", "Complete diet", "HOME", "RANK",
 				"Judge/PERFECT/value", "Judge/GREAT/value", "Judge/GOOD/value", "Judge/BAD/value", "Judge/MISS/value" })
 				World.Obj(r, "Canvas/" + p, typeof(Text));
@@ -112,8 +101,8 @@ static partial class Scenes
 			// Update order follows creation: the buttons and the judge before the character, the camera (MainGame) last.
 			GameObject touch = World.Obj("TouchUI", typeof(TouchUI));
 			PlayTag(touch, "UITouch");
-			PlayBtn(touch, "BtnR", 6, -3.5f);
-			PlayBtn(touch, "BtnL", -6, -3.5f);
+			World.Button(touch, "BtnR", 6, -3.5f);
+			World.Button(touch, "BtnL", -6, -3.5f);
 			PlayTag(World.Obj("JudgeMarker", typeof(SpriteRenderer), typeof(HitCheck)), "JudgeMarker");
 			GameObject ds = World.Obj("DeadSpikeSan");
 			PlayTag(ds, "DeadSpikeSan");
@@ -140,7 +129,7 @@ static partial class Scenes
 			GameObject title = World.Obj("SongTitle");
 			foreach (string t in new[] { "SongTitle1", "SongTitle2", "SongMin" }) World.Obj(title, "Canvas/" + t, typeof(Text));
 			World.Obj(title, "Black", typeof(SpriteRenderer));
-			PlayBtn(null, "MenuBtn", 7, 4);
+			World.Button(null, "MenuBtn", 7, 4);
 			GameObject cam = World.Camera();
 			cam.AddComponent<CameraControl>();
 			cam.AddComponent<MainGame>();

@@ -5,14 +5,6 @@ using UnityEngine.UI;
 // Select, Loading, Tutorial and Demo scenes; the Home, Select, Option, shop and restore prefabs.
 static partial class Scenes
 {
-	// A touchable sprite at (x, y) under p.
-	static GameObject SelectBtn(GameObject p, string path, float x, float y)
-	{
-		GameObject go = World.Obj(p, path, typeof(SpriteRenderer), typeof(BoxCollider2D));
-		go.transform.position = new Vector3(x, y, 0);
-		return go;
-	}
-
 	static void SelectObjs(GameObject p, Type t, params string[] paths)
 	{
 		foreach (string s in paths) World.Obj(p, s, t);
@@ -48,7 +40,7 @@ static partial class Scenes
 			string[] names = { "Back", "Options", "ArrowL", "ArrowR", "Easy", "Normal", "Hard" };
 			for (int i = 0; i < names.Length; i++)
 			{
-				GameObject b = SelectBtn(r, names[i], -6 + 2 * i, i < 4 ? 3 : -2);
+				GameObject b = World.Button(r, names[i], -6 + 2 * i, i < 4 ? 3 : -2);
 				for (int s = 1; i > 3 && s < 4; s++) World.Obj(b, "Star" + names[i] + s + "0", typeof(SpriteRenderer));
 			}
 		});
@@ -58,7 +50,7 @@ static partial class Scenes
 			SelectObjs(r, typeof(Text), "Canvas/D0", "Canvas/D1", "Canvas/D2", "Canvas/Calorie");
 			for (int i = 0; i < 5; i++) World.Obj(r, "Rank/R" + i, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sortingOrder = 101 + i;
 			string[] names = { "Back", "List", "Award", "Play" };
-			for (int i = 0; i < 4; i++) SelectBtn(r, names[i], -6 + 4 * i, -3);
+			for (int i = 0; i < 4; i++) World.Button(r, names[i], -6 + 4 * i, -3);
 		});
 		Host.RegisterPrefab("Prefabs/UI/Option", SelectOptionPrefab);
 		PlayItemPrefabs();
@@ -76,8 +68,8 @@ static partial class Scenes
 			SelectObjs(World.Obj("Arrows"), typeof(SpriteRenderer), "LArrow", "RArrow", "LifeArrow");
 			SelectObjs(World.Obj("Message"), typeof(Text), "Descript", "TapBack", "Page");
 			GameObject pa = World.Obj("PageArrow", typeof(Animator));
-			SelectBtn(pa, "ArrowL", -6, -3);
-			SelectBtn(pa, "ArrowR", 6, -3);
+			World.Button(pa, "ArrowL", -6, -3);
+			World.Button(pa, "ArrowR", 6, -3);
 			World.Obj("Tutorial", typeof(TutorialControl));
 		});
 		Host.RegisterPrefab("Tutorial/TargetMarker", r => { r.AddComponent<SpriteRenderer>(); r.tag = "Marker"; });
@@ -94,14 +86,14 @@ static partial class Scenes
 			for (int i = 1; i <= 6; i++)
 			{
 				SelectObjs(r, typeof(Text), "Canvas/Item/Desc0" + i, "Canvas/Item/Title0" + i, "Canvas/Item/Price0" + i);
-				SelectBtn(r, "Item/Music0" + i, -9 + 2.5f * i, 0);
+				World.Button(r, "Item/Music0" + i, -9 + 2.5f * i, 0);
 				World.Obj(r, "Item/Disc0" + i, typeof(SpriteRenderer));
 			}
 		});
 		Host.RegisterPrefab("Prefabs/UI/Restore_result", r =>
 		{
 			World.Obj(r, "Window/CodeResult/Text", typeof(Text));
-			SelectBtn(r, "Window/OK", 0, -3);
+			World.Button(r, "Window/OK", 0, -3);
 		});
 	}
 
@@ -109,8 +101,8 @@ static partial class Scenes
 	public static RestoreMenu SelectRestore()
 	{
 		GameObject r = World.Obj("Restore/Window/CodeResult/Text", typeof(Text)).transform.root.gameObject;
-		SelectBtn(r, "Window/OK", -3, -1);
-		SelectBtn(r, "Window/Cancel", 3, -1);
+		World.Button(r, "Window/OK", -3, -1);
+		World.Button(r, "Window/Cancel", 3, -1);
 		return r.AddComponent<RestoreMenu>();
 	}
 
@@ -120,8 +112,8 @@ static partial class Scenes
 	{
 		string[] rows = { "BGM_Off", "SE_Off", "Target_Off" };
 		for (int i = 0; i < 15; i++)
-			SelectBtn(r, "Selection/" + rows[i / 5] + "0" + (i % 5 + 1), -6 + 3 * (i % 5), 3 - 2 * (i / 5)).GetComponent<SpriteRenderer>().sortingOrder = 31000 + i;
-		SelectBtn(r, "Back", 7, -3);
+			World.Button(r, "Selection/" + rows[i / 5] + "0" + (i % 5 + 1), -6 + 3 * (i % 5), 3 - 2 * (i / 5)).GetComponent<SpriteRenderer>().sortingOrder = 31000 + i;
+		World.Button(r, "Back", 7, -3);
 		r.AddComponent<OptionMenu>();
 	}
 }

@@ -8,16 +8,6 @@ using UnityEngine.UI;
 /// </summary>
 static partial class Scenes
 {
-	static readonly Type[] Button = { typeof(SpriteRenderer), typeof(BoxCollider2D) };
-
-	// A touchable child at its own place in the camera view.
-	static GameObject TitleButton(GameObject parent, string path, float x, float y)
-	{
-		GameObject go = World.Obj(parent, path, Button);
-		go.transform.position = new Vector3(x, y, 0);
-		return go;
-	}
-
 	public static void TitleScenes()
 	{
 		TitleNendBanners();
@@ -30,30 +20,30 @@ static partial class Scenes
 			World.Obj("Canvas/Text2", typeof(Text));
 			World.Obj("Title", typeof(Title));
 		});
-		Host.RegisterPrefab("Prefabs/UI/Title", r => { TitleButton(r, "Start", 0, -2); TitleButton(r, "Credit", 6, -3); });
+		Host.RegisterPrefab("Prefabs/UI/Title", r => { World.Button(r, "Start", 0, -2); World.Button(r, "Credit", 6, -3); });
 		Host.RegisterPrefab("Prefabs/UI/List", r => {
 			string[] names = { "Back", "Tutorial", "Credit", "Gallery", "Code", "Gplus/in", "Gplus/out" };
-			for (int i = 0; i < names.Length; i++) TitleButton(r, names[i], -6 + 2 * i, 3);
+			for (int i = 0; i < names.Length; i++) World.Button(r, names[i], -6 + 2 * i, 3);
 			r.AddComponent<TitleMenu>();
 		});
 		Host.RegisterPrefab("Prefabs/UI/Exit", r => {
 			World.Obj(r, "Window");
-			TitleButton(r, "OK", -2, -1);
-			TitleButton(r, "Cancel", 2, -1);
+			World.Button(r, "OK", -2, -1);
+			World.Button(r, "Cancel", 2, -1);
 			r.AddComponent<ExitUI>();
 		});
-		Host.RegisterPrefab("Prefabs/UI/Credit", r => { TitleButton(r, "Back", -7, -4); r.AddComponent<CreditMenu>(); });
+		Host.RegisterPrefab("Prefabs/UI/Credit", r => { World.Button(r, "Back", -7, -4); r.AddComponent<CreditMenu>(); });
 		Host.RegisterPrefab("Prefabs/UI/Gallery", r => {
-			for (int i = 1; i <= 3; i++) TitleButton(r, "Illust0" + i, -4 * (2 - i), 0);
+			for (int i = 1; i <= 3; i++) World.Button(r, "Illust0" + i, -4 * (2 - i), 0);
 			World.Obj(r, "Picture", typeof(SpriteRenderer));
-			TitleButton(r, "Back", -7, -4);
+			World.Button(r, "Back", -7, -4);
 			r.AddComponent<GalleryMenu>();
 		});
 		Host.RegisterPrefab("Prefabs/UI/CodeInput", r => {
 			foreach (string t in new[] { "Password", "CodeInput", "Result" }) World.Obj(r, "Canvas/" + t, typeof(Text));
-			TitleButton(r, "Input/ShopFrame_code", 0, 1);
-			TitleButton(r, "OK", 3, -2);
-			TitleButton(r, "Back", -7, -4);
+			World.Button(r, "Input/ShopFrame_code", 0, 1);
+			World.Button(r, "OK", 3, -2);
+			World.Button(r, "Back", -7, -4);
 			r.AddComponent<CodeMenu>();
 		});
 	}
@@ -71,8 +61,8 @@ static partial class Scenes
 	public static LanguageMenu TitleLanguageMenu()
 	{
 		GameObject root = World.Obj("Language");
-		TitleButton(root, "Frame01", -3, 0);
-		TitleButton(root, "Frame02", 3, 0);
+		World.Button(root, "Frame01", -3, 0);
+		World.Button(root, "Frame02", 3, 0);
 		World.Obj(root, "Canvas/LANG04", typeof(Text));
 		World.Obj(root, "Canvas/LANG00", typeof(Text));
 		return root.AddComponent<LanguageMenu>();
