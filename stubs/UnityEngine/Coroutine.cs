@@ -1,12 +1,11 @@
 // Part of the Unity engine stand-in (not the engine): coroutines and what they can wait for.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public sealed class Coroutine
 	{
-		internal enum Wait { NextFrame, Seconds, EndOfFrame, Routine, Operation }
+		internal enum Wait { NextFrame, Seconds, EndOfFrame }
 
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
@@ -14,8 +13,6 @@ namespace UnityEngine
 		internal Wait wait;
 		internal int readyFrame;
 		internal double wakeTime;
-		internal AsyncOperation operation;
-		internal readonly List<Coroutine> waiters = new List<Coroutine>();
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{

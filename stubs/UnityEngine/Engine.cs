@@ -377,16 +377,6 @@ namespace UnityEngine
 				c.wait = Coroutine.Wait.EndOfFrame;
 				c.readyFrame = inFrame && !inEndOfFrame ? Time.frameCount : Time.frameCount + 1;
 			}
-			else if (y is Coroutine && !((Coroutine)y).finished)
-			{
-				c.wait = Coroutine.Wait.Routine;
-				((Coroutine)y).waiters.Add(c);
-			}
-			else if (y is AsyncOperation)
-			{
-				c.wait = Coroutine.Wait.Operation;
-				c.operation = (AsyncOperation)y;
-			}
 			else c.wait = Coroutine.Wait.NextFrame;
 		}
 
@@ -394,9 +384,6 @@ namespace UnityEngine
 		{
 			c.finished = true;
 			coroutines.Remove(c);
-			foreach (Coroutine w in c.waiters.ToArray())
-				if (!w.finished && Object.Alive(w.owner)) Advance(w);
-			c.waiters.Clear();
 		}
 
 		static void KillCoroutines(MonoBehaviour owner)
@@ -426,8 +413,6 @@ namespace UnityEngine
 				{
 					case Coroutine.Wait.EndOfFrame: ready = endOfFrame; break;
 					case Coroutine.Wait.Seconds: ready = !endOfFrame && Time.timeExact >= c.wakeTime; break;
-					case Coroutine.Wait.Operation: ready = !endOfFrame && c.operation.isDone; break;
-					case Coroutine.Wait.Routine: ready = false; break;
 					default: ready = !endOfFrame; break;
 				}
 				if (ready) Advance(c);
