@@ -3,22 +3,11 @@ namespace UnityEngine
 {
 	public class Behaviour : Component
 	{
-		bool enabledFlag = true;
-
-		public bool enabled
-		{
-			get { return enabledFlag; }
-			set
-			{
-				if (enabledFlag == value) return;
-				enabledFlag = value;
-				Engine.EnabledChanged(this);
-			}
-		}
+		public bool enabled { get; set; } = true;
 
 		internal override void CopyStateTo(Component copy, Cloner cloner)
 		{
-			((Behaviour)copy).enabledFlag = enabledFlag;
+			((Behaviour)copy).enabled = enabled;
 		}
 	}
 }

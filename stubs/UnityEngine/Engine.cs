@@ -144,14 +144,6 @@ namespace UnityEngine
 		{
 			mb.awoken = true;
 			Send(mb, "Awake");
-			if (Object.Alive(mb) && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable");
-		}
-
-		internal static void EnabledChanged(Behaviour b)
-		{
-			MonoBehaviour mb = b as MonoBehaviour;
-			if (mb == null || !mb.awoken || b.gameObject.isTemplate || !b.gameObject.activeInHierarchy) return;
-			Send(mb, b.enabled ? "OnEnable" : "OnDisable");
 		}
 
 		internal static void SetActive(GameObject go, bool value)
@@ -171,9 +163,7 @@ namespace UnityEngine
 					foreach (Component c in o.components.ToArray())
 					{
 						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb == null) continue;
-						KillCoroutines(mb);
-						if (mb.awoken && mb.enabled) Send(mb, "OnDisable");
+						if (mb != null) KillCoroutines(mb);
 					}
 				}
 				return;
@@ -188,9 +178,7 @@ namespace UnityEngine
 					foreach (Component c in o.components.ToArray())
 					{
 						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb == null) continue;
-						if (!mb.awoken) pendingAwake.Add(mb);
-						else if (mb.enabled) Send(mb, "OnEnable");
+						if (mb != null && !mb.awoken) pendingAwake.Add(mb);
 					}
 				}
 			}
@@ -427,7 +415,7 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
-				DestroyGameObject(go, true);
+				DestroyGameObject(go);
 				return;
 			}
 			Component c = obj as Component;
@@ -438,29 +426,15 @@ namespace UnityEngine
 			}
 			if (c != null)
 			{
-				DestroyComponent(c, true);
+				DestroyComponent(c);
 				return;
 			}
 			obj.destroyed = true;
 		}
 
-		static void DestroyGameObject(GameObject go, bool messages)
+		static void DestroyGameObject(GameObject go)
 		{
 			List<GameObject> all = Subtree(go, true);
-			if (messages && !go.isTemplate)
-			{
-				foreach (GameObject o in all)
-				{
-					bool active = o.activeInHierarchy;
-					foreach (Component c in o.components.ToArray())
-					{
-						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb == null || !mb.awoken || !Object.Alive(mb)) continue;
-						if (active && mb.enabled) Send(mb, "OnDisable");
-						Send(mb, "OnDestroy");
-					}
-				}
-			}
 			Transform t = go.transformComponent;
 			if (t.parentTransform != null) t.parentTransform.children.Remove(t);
 			t.parentTransform = null;
@@ -478,18 +452,10 @@ namespace UnityEngine
 			components.RemoveAll(c => c.destroyed);
 		}
 
-		static void DestroyComponent(Component c, bool messages)
+		static void DestroyComponent(Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null)
-			{
-				if (messages && mb.awoken && !c.gameObject.isTemplate)
-				{
-					if (mb.enabled && c.gameObject.activeInHierarchy) Send(mb, "OnDisable");
-					Send(mb, "OnDestroy");
-				}
-				KillCoroutines(mb);
-			}
+			if (mb != null) KillCoroutines(mb);
 			c.gameObject.components.Remove(c);
 			components.Remove(c);
 			c.destroyed = true;
@@ -506,7 +472,7 @@ namespace UnityEngine
 		static void DoLoadLevel(string name)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (Object.Alive(go) && go.transformComponent.parentTransform == null && !go.kept) DestroyGameObject(go, true);
+				if (Object.Alive(go) && go.transformComponent.parentTransform == null && !go.kept) DestroyGameObject(go);
 			Application.loadedLevelNameValue = name;
 			Log("LoadLevel " + name);
 			Action build;
