@@ -72,7 +72,6 @@ public class SystemControl : MonoBehaviour {
 		sound = GetComponent<SoundControl>();
 		touch = GetComponent<TouchManager>();
 		achievement = new GPGS();
-		prefab_mgr = SingletonMonoBehaviour<PrefabManager>.Instance;
 
 		// The static handle is set only after the components it exposes have been fetched.
 		sys = this;

@@ -50,6 +50,20 @@ public class PlayTests
 		World.Tap(GameObject.Find("TouchUI/" + btn));
 	}
 
+	// Waits for the hold at the judge marker, presses btn on its PERFECT frame and keeps it down until the end piece is eaten.
+	static void Hold(string btn)
+	{
+		DeadSpikeSan ds = MainGame.ds_script;
+		HitCheck hit = GameObject.Find("JudgeMarker").GetComponent<HitCheck>();
+		Assert.True(World.Until(() => (hit.state.itemid & 0xc0) == 0x80 && hit.GetJudgement() == 3, 120), "no hold reached PERFECT");
+		Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find("TouchUI/" + btn).transform.position);
+		Host.MouseDown(new Vector2(p.x, p.y));
+		World.Step();
+		Assert.True(World.Until(() => ds.work.action == DeadSpikeSan.ACTION.NONE, 60), "the hold did not end");
+		Host.MouseUp(new Vector2(p.x, p.y));
+		World.Step();
+	}
+
 	static void PlayUntilResult(params object[] taps)
 	{
 		for (int i = 0; i < taps.Length; i += 2) Eat((string)taps[i], (int)taps[i + 1]);
@@ -94,6 +108,54 @@ public class PlayTests
 		Assert.Equal(2 * perfect + bad, saved.score[0][0]);
 		Assert.Equal(rank | 1 << 12 | 1 << 13 | 1 << 16, saved.song_unlock[0]);
 		Assert.True(Submitted(2 * perfect + bad));
+	}
+
+	// Job 10: song 1 Normal (R, L, a right hold, L, R): every piece of the hold held at PERFECT is eaten, each one
+	// adds to the combo, and after its end piece the character walks on and eats the next single.
+	[Fact]
+	public void HoldIsEatenPieceByPieceThenTheNextSingle()
+	{
+		World.Boot();
+		StartSong(1);
+		Eat("BtnR", 3);
+		Eat("BtnL", 3);
+		Hold("BtnR");
+		// The hold's pieces: its start, the four that MakeLongFlag marks at 120 bpm, its end.
+		Assert.Equal(2 + 6, SystemControl.work.gw.ChainCount);
+		Assert.Equal(0, MainGame.judge_script.score.miss);
+		Assert.Equal(DeadSpikeSan.STATE.WALK, MainGame.ds_script.work.state);
+		Eat("BtnL", 3);
+		Assert.Equal(2 + 6 + 1, SystemControl.work.gw.ChainCount);
+	}
+
+	// Job 10: song 1 Hard played PERFECT fills the gauge at the hold's end and fires the overdrive. The barrage,
+	// mashed during it, scores with the bonus; the overdrive ends within the song, and the last single scores without it.
+	[Fact]
+	public void OverdriveFiresScoresTheBonusAndEndsWithinTheSong()
+	{
+		World.Boot();
+		StartSong(2);
+		foreach (string btn in new[] { "BtnR", "BtnL", "BtnR", "BtnL" }) Eat(btn, 3);
+		Hold("BtnL");
+		ODDisplay od = MainGame.od_script;
+		Assert.Equal(1, od.IsOverDrive());
+		Assert.True(World.Until(() => od.IsOverDrive() == 2, 90), "the overdrive did not reach its final stage");
+
+		DeadSpikeSan ds = MainGame.ds_script;
+		Assert.True(World.Until(() => ds.work.barrage_mode, 120), "no barrage came");
+		int cal = MainGame.cal_script.Get();
+		while (ds.work.barrage_mode) World.Tap(GameObject.Find("TouchUI/BtnR"));
+		// A barrage eaten in full is rated PERFECT and reads the EAT and OD_EAT tables by result-1, as EatBarrage does.
+		int barrage = (int)(Set("ITEM_XL") * ds.work.same_count * (Set("EAT_GREAT") * 0.01f));
+		Assert.Equal(barrage * Set("OD_EAT_GREAT"), MainGame.cal_script.Get() - cal);
+
+		Assert.True(World.Until(() => od.IsOverDrive() == 0, 90), "the overdrive did not end");
+		Assert.Equal(MainGame.MenuMode.INGAME, Mode);
+		cal = MainGame.cal_script.Get();
+		Eat("BtnL", 3);
+		Assert.Equal(Set("ITEM_L"), MainGame.cal_script.Get() - cal);
+		// Achievement 8 waits for a third overdrive in one play.
+		Assert.False(SystemControl.backup.gamedata.achievement[8]);
 	}
 
 	// Jobs 14, 13 and 17: signed out, eating every item earns the full-eat achievement; the result keeps it and the
@@ -173,9 +235,10 @@ public class PlayTests
 		Assert.Equal(Set("HP_HARD"), SystemControl.work.ds.life);
 	}
 
-	// Job 21: suspended during play, the game pauses (the pause menu opens); suspended on the title, the BGM pauses.
+	// Job 21: suspended during play, the game pauses (the pause menu opens); suspended after the song has cleared,
+	// the game sets system_pause and pauses the BGM, which stays paused after the resume.
 	[Fact]
-	public void SuspendPausesTheGameInPlayAndTheBgmOnTitle()
+	public void SuspendPausesTheGameInPlayAndTheBgmOutsidePlay()
 	{
 		World.Boot();
 		StartSong(0);
@@ -186,12 +249,14 @@ public class PlayTests
 		Pause("Back");
 		Assert.Equal(time, MainGame.item_mgr.control.total_time);
 
-		World.Load("Title");
+		Assert.True(World.Until(() => Mode == MainGame.MenuMode.CLEAR, 600), "the song did not clear");
 		AudioSource bgm = SystemControl.sound.GetComponent<AudioSource>();
-		Assert.True(bgm.isPlaying);
+		Assert.True(World.Until(() => bgm.isPlaying, 120), "the clear BGM did not play");
 		Host.Suspend();
+		Assert.True(SystemControl.work.gw.system_pause);
 		Assert.False(bgm.isPlaying);
 		Host.ResumeApp();
-		Assert.True(bgm.isPlaying);
+		World.Step(10);
+		Assert.False(bgm.isPlaying);
 	}
 }

@@ -62,9 +62,7 @@ public class TitleTests
 		World.Load("MakerLogo");
 		Assert.Equal(0.25f, SystemControl.sound.volume.BGM);
 		Assert.Equal(0.75f, SystemControl.sound.volume.SE);
-
-		World.Fire(GameObject.Find("MakerLogo").GetComponent<MakerLogo>(), "EndAnimation");
-		Assert.True(World.Until(() => Application.loadedLevelName == "Title", 30));
+		Assert.True(World.Until(() => Application.loadedLevelName == "Title", 90));
 	}
 
 	// Job 4: the intro types and a tap skips a row; the exit dialog cancels or quits; Start loads Select.

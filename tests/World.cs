@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -118,12 +117,6 @@ static class World
 	{
 		Host.PressKey(key);
 		Step();
-	}
-
-	public static object Fire(Component c, string method, params object[] args)
-	{
-		MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		return m.Invoke(c, args);
 	}
 
 	public static void Load(string scene)

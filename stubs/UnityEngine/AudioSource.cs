@@ -39,7 +39,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!playing || current == null || Engine.suspended) return false;
+				if (!playing || current == null) return false;
 				if (loop) return true;
 				return offset + Time.realtimeSinceStartup - startedAt < current.length;
 			}

@@ -524,6 +524,8 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in Behaviours())
 					if (Runs(mb) && mb.started) Send(mb, "Update");
 				RunCoroutines(false);
+				foreach (Component c in ActiveComponents())
+					if (c is Animator && ((Animator)c).enabled) ((Animator)c).Advance();
 				RunStarts();
 				foreach (MonoBehaviour mb in Behaviours())
 					if (Runs(mb) && mb.started) Send(mb, "LateUpdate");
@@ -571,12 +573,8 @@ namespace UnityEngine
 			}
 		}
 
-		// While the app is suspended the player stands still, so no sound plays.
-		internal static bool suspended;
-
 		internal static void Pause(bool paused)
 		{
-			suspended = paused;
 			foreach (MonoBehaviour mb in Behaviours())
 				if (Object.Alive(mb) && mb.awoken && mb.gameObject.activeInHierarchy) SendWithValue(mb, "OnApplicationPause", paused);
 		}
@@ -613,7 +611,6 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines) c.finished = true;
 			coroutines.Clear();
 			pendingLevel = null;
-			suspended = false;
 			inFrame = false;
 			inEndOfFrame = false;
 			log.Clear();

@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal static bool quitRequested;
 
 		// Destroys every object (kept ones too) without messages and clears coroutines, input, keyboard and log.
-		// Registrations of scenes and prefabs stay.
+		// Registrations of scenes, prefabs and clips stay.
 		public static void Reset()
 		{
 			Engine.Reset();
@@ -39,6 +39,13 @@ namespace UnityEngine
 
 		// Resources.Load(path) answers a template root named after the path's last part, filled by build(root).
 		public static void RegisterPrefab(string path, Action<GameObject> build) { Resources.RegisterPrefab(path, build); }
+
+		// An animation clip: a state played or a trigger set under this name on any Animator sends eventMethod to that
+		// object's behaviours after seconds of game time at the animator's speed.
+		public static void RegisterClip(string name, float seconds, string eventMethod)
+		{
+			Animator.clips[name] = new Animator.Clip { seconds = seconds, eventMethod = eventMethod };
+		}
 
 		// Runs frames, 60 per second of real time.
 		public static void Step(int frames = 1) { Engine.Step(frames); }

@@ -94,6 +94,9 @@ static partial class Scenes
 		PlayItemPrefabs();
 		PlayStagePrefabs();
 		PlayUIPrefabs();
+		// The character's bite clips end in DeadSpikeSan.AnimBiteEnd.
+		Host.RegisterClip("BiteSmall", 0.25f, "AnimBiteEnd");
+		Host.RegisterClip("BiteLarge", 0.25f, "AnimBiteEnd");
 		Host.RegisterPrefab("Prefabs/UI/Option", SelectOptionPrefab);
 		TitleNendBanners();
 		Host.RegisterScene("InGame", () =>

@@ -11,7 +11,12 @@ static partial class Scenes
 	public static void TitleScenes()
 	{
 		TitleNendBanners();
-		Host.RegisterScene("MakerLogo", () => { World.Camera(); World.Obj("MakerLogo", typeof(MakerLogo)); });
+		// The logo's controller starts its one clip, whose end event is MakerLogo.EndAnimation.
+		Host.RegisterClip("MakerLogo", 1f, "EndAnimation");
+		Host.RegisterScene("MakerLogo", () => {
+			World.Camera();
+			World.Obj("MakerLogo", typeof(Animator), typeof(MakerLogo)).GetComponent<Animator>().Play("MakerLogo");
+		});
 		Host.RegisterScene("Advertise", () => World.Obj("Advertise", typeof(Advertise)));
 		Host.RegisterScene("Title", () => {
 			World.Camera();
