@@ -183,8 +183,7 @@ public class CodeMenu : MonoBehaviour
             GameData gamedata = SystemControl.backup.gamedata;
             if ((gamedata.song_unlock[6] & 4096) == 4096) { return 1; }     // 解禁済み
 
-            // Assigns rather than ORs, so any other bits in song_unlock[6] are cleared on unlock.
-            gamedata.song_unlock[6] = 4096;
+            gamedata.song_unlock[6] |= 4096;
             // Scores for all three entries of song 6 start from zero when it is unlocked.
             gamedata.score[6][0] = gamedata.score[6][1] = gamedata.score[6][2] = 0;
             SystemControl.backup.Save();

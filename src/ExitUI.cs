@@ -89,6 +89,7 @@ public class ExitUI : MonoBehaviour {
 
 	public void Open() {
 		work.start = true;
+		work.step = 0;
 		// Pauses again because Open can follow a Close that resumed play.
 		SystemControl.sys.Pause();
 

@@ -83,9 +83,9 @@ public class JudgeDisplay : MonoBehaviour {
 		}
 		score.total++;
 		// A rating outside 0-4 throws here after total has already been counted.
+		Displayed(false);
 		render[rating].enabled = true;
 		timer = 30;
-		Displayed(true);
 
 		//OD中なら倍率カウンタ反映
 		if (MainGame.od_script.IsOverDrive() == 2 ) {

@@ -48,9 +48,9 @@ public class LanguageMenu : MonoBehaviour
 					}
 					if ( i == LanguageIDList.Length ) break;
 					SystemControl.sound.PlaySE ("go");
-					ChangeButton ();
 					work.step++;
 					SystemControl.backup.gamedata.song_unlock[BackupControl.LANGUAGE] = LanguageIDList[i];
+					ChangeButton ();
 					SystemControl.backup.Save();
 				}
 			}

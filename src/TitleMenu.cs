@@ -84,8 +84,8 @@ public class TitleMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Sign-in waits until IsSignIn turns true before updating the mark; if sign-in never succeeds,
-    /// the wait does not end.
+    /// Sign-in waits until IsSignIn turns true or the connection reports its result before updating
+    /// the mark.
     /// </summary>
     private IEnumerator LogInOut()
     {
@@ -97,7 +97,7 @@ public class TitleMenu : MonoBehaviour
         else
         {
             SystemControl.achievement.SignIn();
-            while(!SystemControl.achievement.IsSignIn())
+            while(!SystemControl.achievement.IsSignIn() && !SystemControl.achievement.IsConnectEnded)
             {
                 yield return new WaitForEndOfFrame();
             }

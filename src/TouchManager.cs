@@ -97,7 +97,7 @@ public class TouchManager : MonoBehaviour {
 			diff = now - touch[i].down_time;
 			touch[i].now_x = posx = Input.mousePosition.x;
 			touch[i].now_y = posy = Input.mousePosition.y;
-			if ( touch[i].state == touch_type.DOWN || touch[i].state == touch_type.MOVE ) {
+			if ( touch[i].state == touch_type.DOWN || touch[i].state == touch_type.STAY || touch[i].state == touch_type.MOVE ) {
 					if ( Input.GetMouseButton(i) ) {
 						sax = touch[i].down_x - posx;
 						sax = ((sax < 0)?(-sax):(sax));
@@ -138,7 +138,7 @@ public class TouchManager : MonoBehaviour {
 				touch[i].state = TouchManager.touch_type.UPCNT;
 				// A release within 499 ms of a press with no movement counts a click. Any other
 				// release clears click_count and down_time.
-				if ( dstate == TouchManager.touch_type.DOWN && diff < click_out ) {
+				if ( (dstate == TouchManager.touch_type.DOWN || dstate == TouchManager.touch_type.STAY) && diff < click_out ) {
 					touch[i].down_time = now;
 					touch[i].click_count++;
 				}
@@ -174,14 +174,14 @@ public class TouchManager : MonoBehaviour {
 	//	Get contact number list with touch state
 	public int[] IsStateArray( touch_type state ) {
 		int i;
-		// Only the first touch_count slots are scanned, so a fingerId at or above touch_count is
-		// not reported.
+		// With a mouse the button slots are scanned; on a phone every slot is, since slots are
+		// indexed by fingerId.
 		int ck_max = touch_count;
 		touch_type state2;
 		List<int> listdata = new List<int>();
 
-		if ( Application.platform == RuntimePlatform.Android ) {
-			ck_max = touch_count;
+		if ( (Application.platform == RuntimePlatform.IPhonePlayer) || (Application.platform == RuntimePlatform.Android) ) {
+			ck_max = MAX_THUMB;
 		}
 		for ( i=0; i<ck_max; ++i ) {
 			TouchData pTouch = touch[i];
@@ -246,11 +246,16 @@ public class TouchManager : MonoBehaviour {
 		touch_count = Input.touchCount;
 		// The number of touches handled is capped at MAX_THUMB.
 		if ( touch_count > MAX_THUMB ) touch_count = MAX_THUMB;
+		// A slot whose finger lifted last frame is free again.
+		for( int no=0; no<MAX_THUMB; ++no ) {
+			if ( this.touch[no].state == touch_type.UPCNT ) reset(no);
+		}
 
 		for( int i=0; i<touch_count; ++i ) {
 			touch = Input.GetTouch(i);
 			phase = touch.phase;
 			FingerId = touch.fingerId;
+			if ( FingerId >= MAX_THUMB ) continue;
 			// Slots are addressed by fingerId, not by the index i, so a finger keeps its slot
 			// while other fingers lift.
 			this.touch[FingerId].now_x = posx = touch.position.x;
@@ -265,6 +270,7 @@ public class TouchManager : MonoBehaviour {
 				this.touch[FingerId].down_time = now;
 				break;
 			case TouchPhase.Ended:
+			case TouchPhase.Canceled:
 				this.touch[FingerId].id = FingerId;
 				this.touch[FingerId].old_x = this.touch[FingerId].new_x;
 				this.touch[FingerId].old_y = this.touch[FingerId].new_y;

@@ -4,7 +4,8 @@ using System.Xml.Serialization;
 
 /// <summary>
 /// Paged tutorial scene. Update runs a small state machine on work.step: 0 rebuilds the current
-/// page, 1 types out its text and waits for a page arrow or Escape.
+/// page, 1 types out its text and waits for a page arrow or Escape, 2 waits out the scene change
+/// after the end.
 /// </summary>
 public class TutorialControl : MonoBehaviour {
 	private LocalWork work;
@@ -189,6 +190,7 @@ public class TutorialControl : MonoBehaviour {
 					SystemControl.sound.StopBGM();
 					SingletonMonoBehaviour<SceneManager>.Instance.ChangeScene(SystemControl.work.gw.BackScene, 0.5f);
 					SystemControl.sound.PlaySE("back");
+					work.step = 2;
 					return;
 				}
 				else {
@@ -206,6 +208,7 @@ public class TutorialControl : MonoBehaviour {
 			SystemControl.sound.StopBGM();
 			SingletonMonoBehaviour<SceneManager>.Instance.ChangeScene(SystemControl.work.gw.BackScene, 0.5f);
 			SystemControl.sound.PlaySE("back");
+			work.step = 2;
 			return;
 		}
 		// Runs once per frame, so the text appears one character per frame.

@@ -91,6 +91,9 @@ public class PlayTests
 		// A BAD breaks the combo and costs DOWN_BAD.
 		Assert.Equal(0, SystemControl.work.gw.ChainCount);
 		Assert.Equal(Set("HP_EASY") - Set("DOWN_MISS") - Set("DOWN_BAD"), SystemControl.work.ds.life);
+		// Only the BAD sprite shows.
+		foreach (string r in new[] { "Miss", "Bad", "Good", "Graet", "Perfect" })
+			Assert.Equal(r == "Bad", MainGame.judge_script.transform.Find(r).GetComponent<SpriteRenderer>().enabled);
 		Eat("BtnL", 3);
 		// The first PERFECT's effect went back to the pool after its run and is handed out again.
 		Assert.Same(effect, LiveEffects()[0].gameObject);

@@ -70,6 +70,22 @@ public class TitleTests
 	public void TitleTypesTheIntroSkipsRowsOnTapAndStartsOrExits()
 	{
 		World.Boot();
+		// A press held still and then dragged is a move; one held still and let go within 499 ms is a click.
+		TouchManager.TouchData[] slots = SystemControl.touch.touch;
+		Host.MouseDown(new Vector2(10, 10));
+		World.Step(3);
+		Host.MouseMove(new Vector2(30, 10));
+		World.Step();
+		Assert.Equal(TouchManager.touch_type.MOVE, slots[0].state);
+		Host.MouseUp(new Vector2(30, 10));
+		World.Step();
+		long clicks = slots[0].click_count;
+		Host.MouseDown(new Vector2(10, 10));
+		World.Step(3);
+		Host.MouseUp(new Vector2(10, 10));
+		World.Step();
+		Assert.Equal(clicks + 1, slots[0].click_count);
+
 		World.Load("Title");
 		string[] rows = SubRoutine.GetTextResource("Title/TitleText_ENG")[0].Replace("\"", "").Split(',');
 		Text t1 = UIText(null, "Canvas/Text1"), t2 = UIText(null, "Canvas/Text2");
@@ -142,6 +158,7 @@ public class TitleTests
 		World.Step();
 		Transform code = menu.work.credit_object.transform;
 		Text password = UIText(code, "Canvas/Password"), result = UIText(code, "Canvas/Result");
+		Save.song_unlock[6] = 1 << 13;	// the right code keeps the entry's other bits
 		foreach (string typed in new[] { "letmein", "bousyokudssan" })
 		{
 			World.Tap(code.Find("Input/ShopFrame_code").gameObject);
@@ -153,8 +170,8 @@ public class TitleTests
 			Assert.Equal(SystemControl.sys.common_text[typed == "letmein" ? 1 : 0], result.text);
 			if (typed == "letmein") Assert.True(World.Until(() => password.enabled, 150));
 		}
-		Assert.Equal(4096, Save.song_unlock[6] & 4096);
-		Assert.Equal(4096, World.Saved().song_unlock[6] & 4096);
+		Assert.Equal(4096 | 1 << 13, Save.song_unlock[6]);
+		Assert.Equal(4096 | 1 << 13, World.Saved().song_unlock[6]);
 		Assert.True(World.Until(() => menu.work.step == 0, 150));
 
 		World.Tap("Gallery");

@@ -13,6 +13,7 @@ namespace UnityEngine
 		Began = 0,
 		Moved = 1,
 		Stationary = 2,
-		Ended = 3
+		Ended = 3,
+		Canceled = 4
 	}
 }
