@@ -557,7 +557,7 @@ public class DeadSpikeSan : MonoBehaviour {
 		bool related = false;
 
 		//判定結果数値化
-		int res = (int)hit_scr.state.judgement;
+		int res = hit_scr.state.judgement;
 		// Maps the judgement to a result: -1 becomes -1 (FAIL), anything below -1 becomes 0
 		// (MISS), and j >= 0 becomes j+1. For example, judgement 3 gives 4.
 		res = res+1;	//まとめ
@@ -817,7 +817,7 @@ public class DeadSpikeSan : MonoBehaviour {
 		bool res_flag = false;
 		
 		//判定結果数値化
-		int res = (int)hit_scr.state.judgement;
+		int res = hit_scr.state.judgement;
 		res = res+1;	//まとめ
 		
 		if (res==0) {	//miss以上ならマイナスに

@@ -126,8 +126,8 @@ public class HitCheck : MonoBehaviour
 
 		Vector2 pos ;
 		float distance = ITEM_CENTER ;
-		pos.x =  (float)SubRoutine.angcos (angle) * distance ;
-		pos.y =  (float)SubRoutine.angsin (angle) * distance + SystemControl.work.gw.field_center ;
+		pos.x =  SubRoutine.angcos (angle) * distance ;
+		pos.y =  SubRoutine.angsin (angle) * distance + SystemControl.work.gw.field_center ;
 
 		transform.position = new Vector3 (pos.x , pos.y ,transform.position.z);
 
@@ -222,7 +222,7 @@ public class HitCheck : MonoBehaviour
 	}
 	public int GetJudgement()
 	{
-		if (target_number.Count == 0) return (int)-1;
+		if (target_number.Count == 0) return -1;
 		Marker marker = GetMarkerNumber (target_number[0]);
 		// The 3.25 shift makes a marker exactly on MarkerAngle land at diff 3.25, the middle of a
 		// 6.5-wide window (8 steps of 0.8125).

@@ -144,7 +144,7 @@ public class Item : MonoBehaviour
     }
     public string GetSE(bool sw)  //se鳴らす用
     {
-        return SeName[(int)seid * 2 + (sw ? 0 : 1)];
+        return SeName[seid * 2 + (sw ? 0 : 1)];
     }
 
     private void DrawItem()

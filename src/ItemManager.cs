@@ -23,7 +23,7 @@ public class ItemManager
     /// <summary>
     /// Each measure is split into 16 slots, so one chart entry is a 1/16 measure at 4/4.
     /// </summary>
-    public const float delta_1beat = (float)16;
+    public const float delta_1beat = 16f;
 
     [NonSerialized]
     public ControlData control;
@@ -195,7 +195,7 @@ public class ItemManager
                 {
                     // Only entries whose top two bits are 00 or 10 are counted; 11 marks the end
                     // of a hold or rapid-tap run.
-                    if (((int)str_point & 0xC0) == 0 || ((int)str_point & 0xC0) == 128)
+                    if ((str_point & 0xC0) == 0 || (str_point & 0xC0) == 128)
                     {
                         control.total_num++;
                     }

@@ -328,7 +328,7 @@ public class ODDisplay : MonoBehaviour {
 		Material mat;
 
 		//時間（ミリ秒）
-		float od_time = (float)SystemControl.backup.setting.getFloat("OD_DURATION");
+		float od_time = SystemControl.backup.setting.getFloat("OD_DURATION");
 		//オーバードライブ中の残時間（ミリ秒）
 		float remain_time = remaining_time/od_time*100.0f + 28.0f;
 		// Cycles through the three meter sprites, advancing every 8 calls.

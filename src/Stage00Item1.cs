@@ -114,8 +114,8 @@ public class Stage00Item1 : MonoBehaviour {
 	}
 
 	private float Get1MeasureDistance() {
-		float sec = ((240.0f / (float)SystemControl.work.gw.stage_bpm) * (SystemControl.work.gw.stage_beat / 4.0f));
-		return (float)(500 * sec) ;
+		float sec = ((240.0f / SystemControl.work.gw.stage_bpm) * (SystemControl.work.gw.stage_beat / 4.0f));
+		return 500 * sec ;
 	}
 
 }

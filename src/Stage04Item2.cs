@@ -69,8 +69,8 @@ public class Stage04Item2 : MonoBehaviour {
 
 		Vector2	pos;
 
-		pos.x = (float)(SubRoutine.angcos (rad)) * work.draw_center;
-		pos.y = (float)(SubRoutine.angsin (rad)) * work.draw_center + SystemControl.work.gw.field_center;
+		pos.x = SubRoutine.angcos (rad) * work.draw_center;
+		pos.y = SubRoutine.angsin (rad) * work.draw_center + SystemControl.work.gw.field_center;
 
 		work.trans.position = new Vector3 (pos.x,pos.y,work.trans.position.z);
 		work.trans.rotation = Quaternion.Euler (0, 0, sp_ang);

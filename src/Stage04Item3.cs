@@ -65,9 +65,9 @@ public class Stage04Item3 : MonoBehaviour {
 
 		Vector2	pos;
 
-		pos.x = (float)(SubRoutine.angcos (rad)) * work.draw_center;
+		pos.x = SubRoutine.angcos (rad) * work.draw_center;
 		// Same circular path as above, with its centre lowered by 0.2.
-		pos.y = (float)(SubRoutine.angsin (rad)) * work.draw_center + SystemControl.work.gw.field_center-0.2f;
+		pos.y = SubRoutine.angsin (rad) * work.draw_center + SystemControl.work.gw.field_center-0.2f;
 
 		work.trans.position = new Vector3 (pos.x,pos.y,work.trans.position.z);
 		work.trans.rotation = Quaternion.Euler (0, 0, sp_ang);

@@ -30,7 +30,7 @@ public class SubRoutine : MonoBehaviour
     //距離とアングル変換用
     public static double DIS2ANG = 17.278759002685547;
     //角度計算用設定
-    private static float DEG2RAD = (float)(Mathf.PI / 180f);
+    private static float DEG2RAD = Mathf.PI / 180f;
     /// <summary>
     /// Holds a quarter wave of 9000 entries, one per 0.01 degree, from 0 to 89.99 degrees.
     /// </summary>
