@@ -263,8 +263,7 @@ public class DeadSpikeSan : MonoBehaviour {
 		{
 			return 0;
 		}
-		float speed = SystemControl.work.gw.scrollspeed;
-		return speed;
+		return SystemControl.work.gw.scrollspeed;
 	}
 
 	//****************************

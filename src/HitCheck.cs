@@ -227,7 +227,6 @@ public class HitCheck : MonoBehaviour
 		// The 3.25 shift makes a marker exactly on MarkerAngle land at diff 3.25, the middle of a
 		// 6.5-wide window (8 steps of 0.8125).
 		float diff = marker.disp_angle - MarkerAngle + 3.25f ;
-		int ans ;
 		// judge_pos of 2 gives no shift. Each step away moves the window by 16.666668 / 17.208946,
 		// about 0.9685.
 		int shift = SystemControl.backup.gamedata.judge_pos-2 ;

@@ -98,18 +98,15 @@ public class ItemManager
     //1小節時間の計算
     float Get1MeasureDistance(float bpm, int beat)
     {
-        float sp;
         // Measure length in seconds scaled by beats per measure; at 120 BPM, 4 beats, this is 2 s,
         // or 1000 units.
         float differ = (240f / bpm) * (beat / 4f);
-        sp = Get1SecDistance();
-        return sp * differ;
+        return Get1SecDistance() * differ;
     }
     //1秒間移動距離
     float Get1SecDistance()
     {
-        float sp = SEC1DISTANCE;
-        return sp;
+        return SEC1DISTANCE;
     }
 
     //------- 新ステージ情報用 ----------

@@ -18,7 +18,7 @@ public class ODMultiply : MonoBehaviour {
 	}
 	
 	public void Initialize(int mul){
-		GameObject obj,obj2;
+		GameObject obj;
 
 		GameObject num = transform.FindChild("xmark").gameObject;
 		obj = transform.FindChild("Value").gameObject;

@@ -251,23 +251,16 @@ public class SoundControl : MonoBehaviour
     //BGM、SE音量変更
     public void SetVolume(int bgm, int se)
     {
-        float volumeval;
         // Levels 0 to 4 map linearly: 4 gives 1.0, 2 gives 0.5 and 0 gives 0.0.
-        volumeval = 1.0f - ((4 - bgm) * 0.25f);
-        volume.BGM = volumeval;
-        volumeval = 1.0f - ((4 - se) * 0.25f);
-        volume.SE = volumeval;
+        volume.BGM = 1.0f - ((4 - bgm) * 0.25f);
+        volume.SE = 1.0f - ((4 - se) * 0.25f);
     }
     public void SetBGMVolume(int bgm)
     {
-        float volumeval;
-        volumeval = 1.0f - ((4 - bgm) * 0.25f);
-        volume.BGM = volumeval;
+        volume.BGM = 1.0f - ((4 - bgm) * 0.25f);
     }
     public void SetSEVolume(int se)
     {
-        float volumeval;
-        volumeval = 1.0f - ((4 - se) * 0.25f);
-        volume.SE = volumeval;
+        volume.SE = 1.0f - ((4 - se) * 0.25f);
     }
 }

@@ -69,8 +69,7 @@ public class SubRoutine : MonoBehaviour
     public static int GetPlayTime(long time)
     {
         long nowtime = System.Environment.TickCount;
-        long startTime = time;
-        long elapsed = nowtime - startTime;
+        long elapsed = nowtime - time;
         float playTime = 0.0f;
 				/* 一時的にDeltaTimeスコアリングを停止 */
         if (elapsed < 0)
