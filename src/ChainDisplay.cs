@@ -8,7 +8,7 @@ public class ChainDisplay : MonoBehaviour {
 	private int chain_val;
 	private int chain_time;
 	public int max_chain;
-	Sprite[] num_pos = new Sprite[10];
+	Sprite[] num_sprites = new Sprite[10];
 
 	// Use this for initialization
 	public void Start () {
@@ -26,7 +26,7 @@ public class ChainDisplay : MonoBehaviour {
 					break;
 				}
 			}
-			num_pos[i] = sps[j];
+			num_sprites[i] = sps[j];
 		}
 	}
 
@@ -99,7 +99,7 @@ public class ChainDisplay : MonoBehaviour {
 			// With no renderer for this place value the digit is skipped, and chain and digit stay
 			// unchanged for the next pass.
 			if (j == rens.Length) continue;
-			rens[j].sprite = num_pos[pos];
+			rens[j].sprite = num_sprites[pos];
 			chain -= pos * digit;
 			digit /= 10;
 		}

@@ -231,22 +231,22 @@ public class HitCheck : MonoBehaviour
 		// about 0.9685.
 		int shift = SystemControl.backup.gamedata.judge_pos-2 ;
 		float speed = 16.666668f ;
-		float take = ((speed / 17.208946f) % 360.0f) ;
-		if (take < 0.0f)
-			take += 360.0f ;
-		if (take > 360.0f)
-			take -= 360.0f ;
-		diff -= take * (shift) ;
+		float step_angle = ((speed / 17.208946f) % 360.0f) ;
+		if (step_angle < 0.0f)
+			step_angle += 360.0f ;
+		if (step_angle > 360.0f)
+			step_angle -= 360.0f ;
+		diff -= step_angle * (shift) ;
 		// Past the near edge of the window the result is -3, before any band is checked.
 		if (diff < 0.0f) return -3;
 		const float jostep = 0.8125f ;
 		int count ;
-		int can = 0 ;
+		int judge = 0 ;
 		// The bands mirror around the centre: counts 0..7 give 0,1,2,3,3,2,1,0. With diff 3.25,
 		// four steps bring it to 0, so count is 4 and the result is 3.
 		for (count = 0 ; count < 8 ; count++)
 		{
-			can = (count < 4 ? count : 7 - count) ;
+			judge = (count < 4 ? count : 7 - count) ;
 			if (diff < jostep)
 				break ;
 			diff -= jostep ;
@@ -254,7 +254,7 @@ public class HitCheck : MonoBehaviour
 		// After all eight bands, up to 3.25 more still gives -2. Anything beyond gives -1.
 		if (count == 8)
 			return diff < 3.25f ? -2 : -1 ;
-		return can ;
+		return judge ;
 	}
 	public int GetItemType()
 	{

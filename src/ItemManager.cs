@@ -100,8 +100,8 @@ public class ItemManager
     {
         // Measure length in seconds scaled by beats per measure; at 120 BPM, 4 beats, this is 2 s,
         // or 1000 units.
-        float differ = (240f / bpm) * (beat / 4f);
-        return Get1SecDistance() * differ;
+        float measure_sec = (240f / bpm) * (beat / 4f);
+        return Get1SecDistance() * measure_sec;
     }
     //1秒間移動距離
     float Get1SecDistance()
@@ -487,28 +487,28 @@ public class ItemManager
 
                         // Scan forward to the end code of the run; the chart must contain one, or
                         // the index runs past the list.
-                        int badcount = 0;
+                        int end_offset = 0;
                         //ヒット可能数をカウントする
                         while (true)
                         {
-                            if ((stage_score[control.ptr + badcount] & (Item.KIND)0xC0) == (Item.KIND)0xC0) break;
-                            badcount++;
+                            if ((stage_score[control.ptr + end_offset] & (Item.KIND)0xC0) == (Item.KIND)0xC0) break;
+                            end_offset++;
                         }
 
                         if (score == 5)
                         {                            //指定時間継続用のフラグ取り
-                            make_num = badcount + 1;
+                            make_num = end_offset + 1;
                             // range is the absolute time of the run's last slot, not a length.
-                            range = (control.ptr + badcount) * control.beat_delta_time;
+                            range = (control.ptr + end_offset) * control.beat_delta_time;
 
                             MakeLongFlag(make_num);
                         }
                         else
                         {
                             //指定時間継続用のフラグ取り
-                            make_num = badcount + 1;
+                            make_num = end_offset + 1;
                             control.long_range = make_num;
-                            range = (control.ptr + badcount) * control.beat_delta_time;
+                            range = (control.ptr + end_offset) * control.beat_delta_time;
 
                             MakeLongFlag(make_num);
                         }
@@ -685,32 +685,32 @@ public class ItemManager
             work[i] = 0; //0:なし1:つま先2終わり
         }
 
-        float sign;
-        int digit;
+        float mark_pos;
+        int mark_end;
 
         int niko;
 
         // The beat step shrinks as BPM drops; at 180 BPM niko = (60/30 + 0.9999) truncated = 2.
         niko = (int)((240f - SystemControl.work.gw.stage_bpm) / 30f+0.9999f);
 
-        digit = 10 - niko;
+        mark_end = 10 - niko;
 
         // Pattern marks fall every 7.5 - niko slots, e.g. every 5.5 at 180 BPM.
-        sign = 7.5f - niko;
+        mark_pos = 7.5f - niko;
 
-        // Marks stop 10 - niko slots before the end; if count is smaller, digit goes negative and
-        // writing work[digit] throws.
-        digit = count - digit;
-        while (sign < digit)
+        // Marks stop 10 - niko slots before the end; if count is smaller, mark_end goes negative
+        // and writing work[mark_end] throws.
+        mark_end = count - mark_end;
+        while (mark_pos < mark_end)
         {
 
-            work[(int)sign] = 1;
-            sign += (7.5f - niko);
+            work[(int)mark_pos] = 1;
+            mark_pos += (7.5f - niko);
         }
 
         SongInformation si = SystemControl.sys.info[SystemControl.work.gw.song_no];
 
-        work[digit] = 1;
+        work[mark_end] = 1;
         // Stage 1 only: the mark nearest the middle becomes the switch point, and marks within 2
         // slots of it are cleared.
         if (si.stage_id == 1)
@@ -744,13 +744,13 @@ public class ItemManager
             }
         }
 
-        List<byte> total = new List<byte>();
+        List<byte> pattern = new List<byte>();
 
         for (int i = 0; i < count; i++)
         {
-            total.Add(work[i]);
+            pattern.Add(work[i]);
         }
-        long_makeflag.Add(total);
+        long_makeflag.Add(pattern);
 
     }
 
@@ -778,11 +778,11 @@ public class ItemManager
     {
         float _angle = 0;
 
-        float awnum = SubRoutine.Angle2Distance(HitCheck.MarkerAngle);
+        float marker_distance = SubRoutine.Angle2Distance(HitCheck.MarkerAngle);
 
         // Distance ahead of the hit marker; a note due at total_time sits exactly on the marker
         // angle.
-        float _distance = (time - control.total_time) * Get1SecDistance() + awnum;
+        float _distance = (time - control.total_time) * Get1SecDistance() + marker_distance;
 
         _angle = (_distance / ITEM_DIS2ANG) % 360f;
 

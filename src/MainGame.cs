@@ -578,8 +578,8 @@ public class MainGame : MonoBehaviour
         // persistentDataPath must contain "Android". The storage root is everything before the
         // "/Android" segment. For example, "/storage/emulated/0/Android/data/x/files" becomes
         // "/storage/emulated/0", and the camera folder is created under it if missing.
-        int path = root.IndexOf("Android");
-        root = root.Substring(0, path - 1);
+        int android_index = root.IndexOf("Android");
+        root = root.Substring(0, android_index - 1);
         root += "/DCIM/Camera";
         if(!Directory.Exists(root))Directory.CreateDirectory(root);
         StartCoroutine(SharePicture(root));
@@ -881,19 +881,19 @@ public class MainGame : MonoBehaviour
         // Each song's entry packs a 4-bit rank for each of the three difficulties in bits 0 to 11
         // and one flag per difficulty from bit 12 up.
         int data = backup.song_unlock[SystemControl.work.gw.song_no];
-        int cut = (data >> 12) & 15;
-        int cad;
+        int flags = (data >> 12) & 15;
+        int i;
         int diff = SystemControl.work.gw.difficult;
         int[] all = new int[3];
-        for(cad = 0 ; cad < 3 ; cad ++)
+        for(i = 0 ; i < 3 ; i ++)
         {
-            // all[cad] gets the difficulty's rank in bits 0 to 3 and its flag in bit 4. Only the
+            // all[i] gets the difficulty's rank in bits 0 to 3 and its flag in bit 4. Only the
             // rank part is compared below.
-            all[cad] = (data & 15) | ((cut & 1) << 4);
+            all[i] = (data & 15) | ((flags & 1) << 4);
             data >>= 4;
-            cut >>= 1;
+            flags >>= 1;
         }
-        int cur_song = all[diff] & 15;
+        int old_rank = all[diff] & 15;
         int song_no = SystemControl.work.gw.song_no;
         int mask;
         bool high_score = false;
@@ -903,11 +903,11 @@ public class MainGame : MonoBehaviour
 
         // A higher rank always counts as a new best. An equal rank counts only if the calories
         // beat the stored score for this difficulty.
-        if(cur_song < work.result_rank)
+        if(old_rank < work.result_rank)
         {
             high_score = true;
         }
-        if(!high_score && (cur_song == work.result_rank) && cal_script.Get() > backup.score[SystemControl.work.gw.song_no][diff])
+        if(!high_score && (old_rank == work.result_rank) && cal_script.Get() > backup.score[SystemControl.work.gw.song_no][diff])
         {
             high_score = true;
         }
@@ -918,12 +918,12 @@ public class MainGame : MonoBehaviour
    		// "1 << 12 + diff" parses as 1 << (12 + diff) because + binds tighter than <<. The low 12
    		// bits hold one 4-bit rank per difficulty, and bits 12 to 14 are per-difficulty flags. For
    		// example, diff 1 with rank 3 gives (3 << 4) | (1 << 13) = 48 | 8192 = 8240.
-   		int length = (work.result_rank << (4 * diff)) | (1 << 12 + diff);
+   		int new_bits = (work.result_rank << (4 * diff)) | (1 << 12 + diff);
    		if(SystemControl.achievement.IsSignIn())
    		{
    			// The sign-in flag for this difficulty sits at bit 16 + diff. It is set only when the
    			// score went to the leaderboard.
-   			length |= (1 << 16 + diff);
+   			new_bits |= (1 << 16 + diff);
    			SystemControl.achievement.RegistLeaderBoard(song_no, diff, cal_script.Get());
    		}
    		else
@@ -938,50 +938,50 @@ public class MainGame : MonoBehaviour
         {
             // A new best also sets the flag bit of the next difficulty up. HARD (diff 2) has no
             // next difficulty.
-            if(diff != 2)length |= (1 << 12 + ((diff + 1) & 0x1f));
+            if(diff != 2)new_bits |= (1 << 12 + ((diff + 1) & 0x1f));
             // The masked bits for this difficulty are cleared before the new bits are ORed in.
             // Without the clear, an old rank nibble would merge with the new one.
             backup.song_unlock[song_no] &= ~mask;
-            backup.song_unlock[song_no] |= length;
+            backup.song_unlock[song_no] |= new_bits;
         }
         SystemControl.backup.Save();
     }
 
     private void UnlockGallery()
     {
-    	int cad, cow;
+    	int diff, song;
         int all_song_open = (1 << 12) | 15;     //4111（マスター出現済みフラグ or 完全クリアフラグ）
-        int zen, com;
+        int open_flag, rank;
         int[] count = new int[3];
         // gallery_sw is cleared first so that, on leaving the results, the scene change goes to
         // "Demo" only when this round unlocked something.
         SystemControl.work.gw.gallery_sw = false;
-        for(cad = 0 ; cad < 3 ; cad ++)
+        for(diff = 0 ; diff < 3 ; diff ++)
         {
-            count[cad] = 0;
-            if(SystemControl.backup.gamedata.gallery[cad])continue;
-            if(cad == 0)all_song_open = 4111;
-            if(cad == 1)all_song_open = 8432;
-            if(cad == 2)all_song_open = 20224;
-            for(cow = 0 ; cow < BackupControl.MAX_SONG ; cow ++)
+            count[diff] = 0;
+            if(SystemControl.backup.gamedata.gallery[diff])continue;
+            if(diff == 0)all_song_open = 4111;
+            if(diff == 1)all_song_open = 8432;
+            if(diff == 2)all_song_open = 20224;
+            for(song = 0 ; song < BackupControl.MAX_SONG ; song ++)
             {
-                // A song counts for gallery level cad only when its flag bit (12 + cad) is set and
-                // its rank nibble for that difficulty is exactly 4.
-                zen = (SystemControl.backup.gamedata.song_unlock[cow] & all_song_open & 28672) >> (12 + cad);
-                com = (SystemControl.backup.gamedata.song_unlock[cow] & all_song_open & 4095) >> (4 * cad);
-                zen &= 1;
-                com &= 15;
+                // A song counts for gallery level diff only when its flag bit (12 + diff) is set
+                // and its rank nibble for that difficulty is exactly 4.
+                open_flag = (SystemControl.backup.gamedata.song_unlock[song] & all_song_open & 28672) >> (12 + diff);
+                rank = (SystemControl.backup.gamedata.song_unlock[song] & all_song_open & 4095) >> (4 * diff);
+                open_flag &= 1;
+                rank &= 15;
                 // 完全クリアフラグ
-                if((zen == 1) && (com == 4))count[cad] ++;
+                if((open_flag == 1) && (rank == 4))count[diff] ++;
             }
             // At least six such songs unlock the gallery for this difficulty. The break means at
             // most one gallery level is unlocked per call, and levels already unlocked are
             // skipped.
-            if(count[cad] >= 6)
+            if(count[diff] >= 6)
             {
                 SystemControl.work.gw.gallery_sw = true;
-                SystemControl.work.gw.gallery_level = cad;
-                SystemControl.backup.gamedata.gallery[cad] = true;
+                SystemControl.work.gw.gallery_level = diff;
+                SystemControl.backup.gamedata.gallery[diff] = true;
                 break;
             }
         }

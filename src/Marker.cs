@@ -148,11 +148,11 @@ public class Marker : MonoBehaviour
         }
 
         Vector2 place;
-        float angle;
+        float radius;
 
-        angle = ITEM_CENTER;
-        place.x = angle * SubRoutine.angcos(r_ang);
-        place.y = angle * SubRoutine.angsin(r_ang) + SystemControl.work.gw.field_center;
+        radius = ITEM_CENTER;
+        place.x = radius * SubRoutine.angcos(r_ang);
+        place.y = radius * SubRoutine.angsin(r_ang) + SystemControl.work.gw.field_center;
         transform.position = new Vector3(place.x, place.y, transform.position.z);
         transform.rotation = Quaternion.Euler (0 , 0, ang);
         render.enabled = bRender;

@@ -20,17 +20,17 @@ public class ODMultiply : MonoBehaviour {
 	public void Initialize(int mul){
 		GameObject obj;
 
-		GameObject num = transform.FindChild("xmark").gameObject;
+		GameObject xmark = transform.FindChild("xmark").gameObject;
 		obj = transform.FindChild("Value").gameObject;
 
 		//1倍はいったん表記しない
 		if (mul == 1) {
-			num.SetActive(false);
+			xmark.SetActive(false);
 			obj.SetActive(false);
 
 		} else {
 			UnityEngine.UI.Text ui = obj.GetComponent<UnityEngine.UI.Text>();
-			num.SetActive(true);
+			xmark.SetActive(true);
 			obj.SetActive(true);
 			ui.text = (mul == 1)? string.Empty:string.Format("{0}",mul);
 			// The font grows with the multiplier, e.g. x2 gives 30 and x4 gives 40.

@@ -80,16 +80,16 @@ public class SNDOptionMenu : MonoBehaviour
 		}
 		// Level is 0-based but sprite names are 1-based with two digits; level 2 selects
 		// "BGM_Off03".
-		string dMatpol = string.Format("BGM_Off{0:D2}", SystemControl.backup.gamedata.bgm_volume + 1);
-		UnityEngine.SpriteRenderer dEnd = Array.Find(dComponentsInChildren, (sr1) => {
-			return sr1.name.Equals(dMatpol);
+		string dName = string.Format("BGM_Off{0:D2}", SystemControl.backup.gamedata.bgm_volume + 1);
+		UnityEngine.SpriteRenderer dSelected = Array.Find(dComponentsInChildren, (sr1) => {
+			return sr1.name.Equals(dName);
 		});
-		dEnd.color = UnityEngine.Color.red;
-		dMatpol = string.Format("SE_Off{0:D2}", SystemControl.backup.gamedata.se_volume + 1);
-		dEnd = Array.Find(dComponentsInChildren, (sr1) => {
-			return sr1.name.Equals(dMatpol);
+		dSelected.color = UnityEngine.Color.red;
+		dName = string.Format("SE_Off{0:D2}", SystemControl.backup.gamedata.se_volume + 1);
+		dSelected = Array.Find(dComponentsInChildren, (sr1) => {
+			return sr1.name.Equals(dName);
 		});
-		dEnd.color = UnityEngine.Color.red;
+		dSelected.color = UnityEngine.Color.red;
 	}
 
 	public bool IsEnded()

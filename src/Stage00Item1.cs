@@ -90,13 +90,13 @@ public class Stage00Item1 : MonoBehaviour {
 	public float MakeTimeToDisplayAngle() {
 		float angle = 0.0f;
 
-		float wait_angle = SubRoutine.Angle2Distance(HitCheck.MarkerAngle);
+		float marker_distance = SubRoutine.Angle2Distance(HitCheck.MarkerAngle);
 
 		const float first_distance = 500.0f;
 		float master_time = time - SystemControl.proc_time;
 		// 500 distance units per second, offset by the marker angle turned into distance; dividing
 		// by 17.208946 turns distance into degrees of the ring.
-		float distance = (master_time * first_distance) + wait_angle;
+		float distance = (master_time * first_distance) + marker_distance;
 
 		angle = distance / 17.208946f % 360;
 		if (angle < 0) angle += 360;

@@ -53,11 +53,11 @@ public class Stage04Item2 : MonoBehaviour {
 			work.angle += 0.13333f;
 		}
 	
-		float	rad = work.angle;
-		rad = 180.0f-rad;
-		if (rad < 0) rad+=360.0f;
+		float	item_angle = work.angle;
+		item_angle = 180.0f-item_angle;
+		if (item_angle < 0) item_angle+=360.0f;
 
-		float	sp_ang = 90.0f-rad;
+		float	sp_ang = 90.0f-item_angle;
 		if (sp_ang < 0) sp_ang+=360.0f;
 
 		// Checked before the position is set, so the item is released without being drawn past the
@@ -69,8 +69,8 @@ public class Stage04Item2 : MonoBehaviour {
 
 		Vector2	pos;
 
-		pos.x = SubRoutine.angcos (rad) * work.draw_center;
-		pos.y = SubRoutine.angsin (rad) * work.draw_center + SystemControl.work.gw.field_center;
+		pos.x = SubRoutine.angcos (item_angle) * work.draw_center;
+		pos.y = SubRoutine.angsin (item_angle) * work.draw_center + SystemControl.work.gw.field_center;
 
 		work.trans.position = new Vector3 (pos.x,pos.y,work.trans.position.z);
 		work.trans.rotation = Quaternion.Euler (0, 0, sp_ang);

@@ -49,13 +49,13 @@ public class Stage04Item3 : MonoBehaviour {
 			work.angle += 0.03333f;
 		}
 
-		float	rad = work.angle;
-		rad = 180.0f-rad;
-		if (rad < 0) rad+=360.0f;
+		float	item_angle = work.angle;
+		item_angle = 180.0f-item_angle;
+		if (item_angle < 0) item_angle+=360.0f;
 
-		// Turns the sprite to follow the arc. For angle 0, rad is 180 and sp_ang is 90 - 180 + 360
-		// = 270.
-		float	sp_ang = 90.0f-rad;
+		// Turns the sprite to follow the arc. For angle 0, item_angle is 180 and sp_ang is
+		// 90 - 180 + 360 = 270.
+		float	sp_ang = 90.0f-item_angle;
 		if (sp_ang < 0) sp_ang+=360.0f;
 
 		if (work.angle > 135.0f) {
@@ -65,9 +65,9 @@ public class Stage04Item3 : MonoBehaviour {
 
 		Vector2	pos;
 
-		pos.x = SubRoutine.angcos (rad) * work.draw_center;
+		pos.x = SubRoutine.angcos (item_angle) * work.draw_center;
 		// Same circular path as above, with its centre lowered by 0.2.
-		pos.y = SubRoutine.angsin (rad) * work.draw_center + SystemControl.work.gw.field_center-0.2f;
+		pos.y = SubRoutine.angsin (item_angle) * work.draw_center + SystemControl.work.gw.field_center-0.2f;
 
 		work.trans.position = new Vector3 (pos.x,pos.y,work.trans.position.z);
 		work.trans.rotation = Quaternion.Euler (0, 0, sp_ang);

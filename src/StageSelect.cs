@@ -403,22 +403,22 @@ public class StageSelect : MonoBehaviour
             star[i - 2] = true;
         }
 
-        GameObject tst = work.game_object[0].transform.FindChild(name).gameObject;
+        GameObject button = work.game_object[0].transform.FindChild(name).gameObject;
         // Each medal group is found under the button by the name "Star"+name+"10/20/30", for
         // example "StarEasy20".
-        SpriteRenderer[] sprs = tst.transform.Find("Star" + name + "10").GetComponentsInChildren<SpriteRenderer>();
+        SpriteRenderer[] sprs = button.transform.Find("Star" + name + "10").GetComponentsInChildren<SpriteRenderer>();
         for (i = 0; i < sprs.Length; i++)
         {
             sprs[i].enabled = star[0];
         }
 
-        sprs = tst.transform.Find("Star" + name + "20").GetComponentsInChildren<SpriteRenderer>();
+        sprs = button.transform.Find("Star" + name + "20").GetComponentsInChildren<SpriteRenderer>();
         for (i = 0; i < sprs.Length; i++)
         {
             sprs[i].enabled = star[1];
         }
 
-        sprs = tst.transform.Find("Star" + name + "30").GetComponentsInChildren<SpriteRenderer>();
+        sprs = button.transform.Find("Star" + name + "30").GetComponentsInChildren<SpriteRenderer>();
         for (i = 0; i < sprs.Length; i++)
         {
             sprs[i].enabled = star[2];

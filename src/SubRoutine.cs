@@ -232,16 +232,16 @@ public class SubRoutine : MonoBehaviour
         // 1920x1080, th is 187.5, so font size 20 becomes 37.
         float tw = 100.0f / ((float)SubRoutine.DRAWW / screen_w);
         float th = 100.0f / ((float)SubRoutine.DRAWH / screen_h);
-        float flag = 0.0f;
+        float percent = 0.0f;
         if (screen_w < screen_h)
         {
-            flag = tw;
+            percent = tw;
         }
         else
         {
-            flag = th;
+            percent = th;
         }
-        float size = flag / 100;
+        float size = percent / 100;
         int fontsize2 = (int)(fontsize * size);
         // Scales the existing offset, so repeated calls compound it.
         float pixel_x = gui.pixelOffset.x * size;
@@ -256,16 +256,16 @@ public class SubRoutine : MonoBehaviour
         float screen_h = Screen.height;
         float tw = 100.0f / ((float)SubRoutine.DRAWW / screen_w);
         float th = 100.0f / ((float)SubRoutine.DRAWH / screen_h);
-        float flag = 0.0f;
+        float percent = 0.0f;
         if (screen_w < screen_h)
         {
-            flag = tw;
+            percent = tw;
         }
         else
         {
-            flag = th;
+            percent = th;
         }
-        float size = flag / 100;
+        float size = percent / 100;
         int fontsize2 = (int)(fontsize * size);
 
         gui.fontSize = fontsize2;

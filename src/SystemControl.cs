@@ -175,7 +175,7 @@ public class SystemControl : MonoBehaviour {
 		}
 		int no,n1,n2;
 		Int32 o;
-		SongInformation list;
+		SongInformation song;
 
 		while(true) {
 			no = work.gw.songlist_count;
@@ -183,51 +183,51 @@ public class SystemControl : MonoBehaviour {
 			// and n2=1, which is "StageData/Stage02/Data/Sound2/".
 			if ( no >= 0 && no <= 5 ) {
 				//	ストーリーモード
-				list = new SongInformation();
+				song = new SongInformation();
 				//	Song00,01 -> Stage01
 				//	Song02,03 -> Stage02
 				//	Song04,05 -> Stage03
 				n1 = work.gw.songlist_count / 2;
 				n2 = work.gw.songlist_count % 2;
-				list.path        = string.Format( "StageData/Stage{0:D2}/Data/Sound{1}/", n1+1, n2+1 );
-				string[] texts = SubRoutine.GetTextResource( list.path+"Info" );
+				song.path        = string.Format( "StageData/Stage{0:D2}/Data/Sound{1}/", n1+1, n2+1 );
+				string[] texts = SubRoutine.GetTextResource( song.path+"Info" );
 				// The first line of Info must hold at least six comma fields: stage id, audio file
 				// name, battle name, title, time and font size. An unparsable stage id becomes 0
 				// and an unparsable font size becomes 50.
 				var strs         = texts[0].Split( ',' );
-				if( !Int32.TryParse( strs[0], out list.stage_id ) ) {
-					list.stage_id = 0;
+				if( !Int32.TryParse( strs[0], out song.stage_id ) ) {
+					song.stage_id = 0;
 				}
-				list.audio_path  = list.path+strs[1];
-				list.battle_name = strs[2];
-				list.song_title  = strs[3];
-				list.time        = strs[4];
+				song.audio_path  = song.path+strs[1];
+				song.battle_name = strs[2];
+				song.song_title  = strs[3];
+				song.time        = strs[4];
 				if( !Int32.TryParse( strs[5], out o ) ) {
 					o = 50;
 				}
-				list.font_size = o;
-				info.Add( list );
+				song.font_size = o;
+				info.Add( song );
 				work.gw.songlist_count++;
 			}
 			else if ( no == 6 ) {
 				//	コンテニューモード
-				list = new SongInformation();
+				song = new SongInformation();
 				// Count 6 is the single continue-mode song, so the path is "SongData/Song007/".
-				list.path        = string.Format( "SongData/Song{0:D3}/", work.gw.songlist_count+1 );
-				string[] texts = SubRoutine.GetTextResource( list.path+"Info" );
+				song.path        = string.Format( "SongData/Song{0:D3}/", work.gw.songlist_count+1 );
+				string[] texts = SubRoutine.GetTextResource( song.path+"Info" );
 				var strs         = texts[0].Split( ',' );
-				if( !Int32.TryParse( strs[0], out list.stage_id ) ) {
-					list.stage_id = 0;
+				if( !Int32.TryParse( strs[0], out song.stage_id ) ) {
+					song.stage_id = 0;
 				}
-				list.audio_path  = list.path+strs[1];
-				list.battle_name = strs[2];
-				list.song_title  = strs[3];
-				list.time        = strs[4];
+				song.audio_path  = song.path+strs[1];
+				song.battle_name = strs[2];
+				song.song_title  = strs[3];
+				song.time        = strs[4];
 				if( !Int32.TryParse( strs[5], out o ) ) {
 					o = 50;
 				}
-				list.font_size = o;
-				info.Add( list );
+				song.font_size = o;
+				info.Add( song );
 				work.gw.songlist_count++;
 			}
 			else {
