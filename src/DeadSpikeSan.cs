@@ -319,7 +319,7 @@ public class DeadSpikeSan : MonoBehaviour {
 	void TouchIDMAIN() {
 		//****************************
 		//特殊状態確認
-		if (hit_scr.state.itemtype == 4 && !work.barrage_mode) {
+		if (hit_scr.state.itemtype == (int)ITEM_ID.ITEM_XL && !work.barrage_mode) {
 			if (hit_scr.state.judgement == 3) {
 				if (!work.barrage_result) {
 					Item s_item = hit_scr.GetItemNumber(hit_scr.state.serialnumber);
@@ -425,7 +425,7 @@ public class DeadSpikeSan : MonoBehaviour {
 			// 派手なエフェクト出すよ
 			GameObject effect = SingletonMonoBehaviour<PrefabManager>.Instance.GetGameObject ("MarkerEffect/PerfectEffect");
 			MarkerEffect judge_effect = effect.GetComponent<MarkerEffect>();
-			judge_effect.Initialize(4);
+			judge_effect.Initialize((int)SubRoutine.JudgeType.PERFECT);
 
 			MainGame.chain_script.SetChain(++SystemControl.work.gw.ChainCount);
 		}
@@ -520,7 +520,7 @@ public class DeadSpikeSan : MonoBehaviour {
 			s_item.Destruct(result);
 		}
 
-		if (result == 1) {
+		if (result == (int)SubRoutine.JudgeType.BAD) {
 			MainGame.ChainReset();
 		}
 		else {
@@ -542,7 +542,7 @@ public class DeadSpikeSan : MonoBehaviour {
 		work.barrage_mode = false;
 		work.barrage_result = false;
 
-		if (result == 1) {
+		if (result == (int)SubRoutine.JudgeType.BAD) {
 			//デッドスパイクさんにダメージ与える
 			MainGame.ds_script.Damage(SystemControl.backup.setting.getInteger("DOWN_BAD"));
 		}
@@ -924,7 +924,7 @@ public class DeadSpikeSan : MonoBehaviour {
 			}
 
 			//チェイン数リセット
-			if (res == 1) {
+			if (res == (int)SubRoutine.JudgeType.BAD) {
 				MainGame.ChainReset();
 			}
 			else {
@@ -932,7 +932,7 @@ public class DeadSpikeSan : MonoBehaviour {
 			}
 
 			//BAD判定はペナルティだよ
-			if (res == 1) {
+			if (res == (int)SubRoutine.JudgeType.BAD) {
 				MainGame.ds_script.Damage(SystemControl.backup.setting.getInteger("DOWN_BAD"));
 			}
 		}
@@ -1047,7 +1047,7 @@ public class DeadSpikeSan : MonoBehaviour {
 		}
 		
 		//パーフェクトであれば揺れる
-		if (res==4 && swing) {
+		if (res==(int)SubRoutine.JudgeType.PERFECT && swing) {
 			MainGame.cam_script.SetSwing(swing_time,false,0,true,swing_range);
 		}
 		

@@ -231,7 +231,7 @@ public class HitCheck : MonoBehaviour
 		// about 0.9685.
 		int shift = SystemControl.backup.gamedata.judge_pos-2 ;
 		float speed = 16.666668f ;
-		float step_angle = ((speed / 17.208946f) % 360.0f) ;
+		float step_angle = ((speed / ItemManager.ITEM_DIS2ANG) % 360.0f) ;
 		if (step_angle < 0.0f)
 			step_angle += 360.0f ;
 		if (step_angle > 360.0f)

@@ -212,7 +212,7 @@ public class Item : MonoBehaviour
         hit.RemoveTarget(serialnumber);
         // Types 2 to 4 are treated as long notes: a miss on one resets the chain, but damage only
         // comes when both bits 6 and 7 of itemid are set and no long hit was counted.
-        if ((itemtype<=4)&&(itemtype>=2))   //ロングのとき
+        if ((itemtype<=(int)ITEM_ID.ITEM_XL)&&(itemtype>=(int)ITEM_ID.ITEM_RL))   //ロングのとき
         {
             MainGame.ChainReset();
             if ( (itemid & (128+64)) == (128+64) )    // 連打でなかったら食っていない
@@ -222,7 +222,7 @@ public class Item : MonoBehaviour
                 MainGame.ds_script.work.barrage_result = false;
                 if (MainGame.ds_script.work.long_count == 0)
                 {
-                    MainGame.judge_script.StartJudgeAnimation(0);   //gosimusumi
+                    MainGame.judge_script.StartJudgeAnimation((int)SubRoutine.JudgeType.MISS);   //gosimusumi
                     MainGame.ds_script.Damage(SystemControl.backup.setting.getInteger("DOWN_MISS"));
                 }
             }
@@ -230,7 +230,7 @@ public class Item : MonoBehaviour
         }
         else
         {
-            MainGame.judge_script.StartJudgeAnimation(0);   //gosimusumi
+            MainGame.judge_script.StartJudgeAnimation((int)SubRoutine.JudgeType.MISS);   //gosimusumi
             MainGame.ds_script.Damage(SystemControl.backup.setting.getInteger("DOWN_MISS"));
             MainGame.ChainReset();
         }

@@ -56,27 +56,27 @@ public class JudgeDisplay : MonoBehaviour {
 	}
 
 	public void StartJudgeAnimation(int rating) {
-		if (rating == 0)
+		if (rating == (int)SubRoutine.JudgeType.MISS)
 		{
 			SubRoutine.PlayAnimation(anim,"RatingUI_rat1",1.0f);
 			score.miss++;
 		}
-		else if (rating == 1)
+		else if (rating == (int)SubRoutine.JudgeType.BAD)
 		{
 			SubRoutine.PlayAnimation(anim,"RatingUI_rat2",1.0f);
 			score.bad++;
 		}
-		else if (rating == 2)
+		else if (rating == (int)SubRoutine.JudgeType.GOOD)
 		{
 			SubRoutine.PlayAnimation(anim,"RatingUI_rat3",1.0f);
 			score.good++;
 		}
-		else if (rating == 3)
+		else if (rating == (int)SubRoutine.JudgeType.GREAT)
 		{
 			SubRoutine.PlayAnimation(anim,"RatingUI_rat4",1.0f);
 			score.great++;
 		}
-		else if (rating == 4)
+		else if (rating == (int)SubRoutine.JudgeType.PERFECT)
 		{
 			SubRoutine.PlayAnimation(anim,"RatingUI_rat5",1.0f);
 			score.perfect++;

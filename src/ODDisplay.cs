@@ -67,7 +67,7 @@ public class ODDisplay : MonoBehaviour {
 	string[] RecoverHP = new string[5]{"OD_RECOVER_MISS","OD_RECOVER_BAD","OD_RECOVER_GOOD","OD_RECOVER_GREAT","OD_RECOVER_PERFECT"};
 
 	//配置物リスト
-	string[] ObjectName = new string[13]{"Light","Mask","Back","Center","Light/Right","Light/Left","Mask/Mask","Mask/Full","Back/Right","Back/Left","Center/Right","Center/Left","Meter"};
+	string[] ObjectName = new string[(int)OBJID.MAX]{"Light","Mask","Back","Center","Light/Right","Light/Left","Mask/Mask","Mask/Full","Back/Right","Back/Left","Center/Right","Center/Left","Meter"};
 	//クローン検索
 	string[] SpriteList = new string[3]{"FeverGauge1","FeverGauge2","FeverGauge3"};
 

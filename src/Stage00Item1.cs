@@ -98,7 +98,7 @@ public class Stage00Item1 : MonoBehaviour {
 		// by 17.208946 turns distance into degrees of the ring.
 		float distance = (master_time * first_distance) + marker_distance;
 
-		angle = distance / 17.208946f % 360;
+		angle = distance / ItemManager.ITEM_DIS2ANG % 360;
 		if (angle < 0) angle += 360;
 		if (angle > 360) angle -= 360;
 
@@ -115,7 +115,7 @@ public class Stage00Item1 : MonoBehaviour {
 
 	private float Get1MeasureDistance() {
 		float sec = ((240.0f / SystemControl.work.gw.stage_bpm) * (SystemControl.work.gw.stage_beat / 4.0f));
-		return 500 * sec ;
+		return ItemManager.SEC1DISTANCE * sec ;
 	}
 
 }
