@@ -71,7 +71,7 @@ public class PlayTests
 		Assert.True(World.Until(() => MainGame.main.work.step == 4, 400), "the result did not open");
 	}
 
-	// Jobs 10 and 13: song 1 Easy (R, L, R, L) played PERFECT, missed, BAD, PERFECT; the result ranks it by the
+	// Song 1 Easy (R, L, R, L) played PERFECT, missed, BAD, PERFECT; the result ranks it by the
 	// settings' weights, saves the best score and opens Normal, and sends the score to the leaderboard.
 	[Fact]
 	public void ChartIsRatedClearsAndResultIsRankedSavedAndSubmitted()
@@ -113,7 +113,7 @@ public class PlayTests
 		Assert.True(Submitted(2 * perfect + bad));
 	}
 
-	// Job 10: song 1 Normal (R, L, a right hold, L, R): every piece of the hold held at PERFECT is eaten, each one
+	// Song 1 Normal (R, L, a right hold, L, R): every piece of the hold held at PERFECT is eaten, each one
 	// adds to the combo, and after its end piece the character walks on and eats the next single.
 	[Fact]
 	public void HoldIsEatenPieceByPieceThenTheNextSingle()
@@ -131,7 +131,7 @@ public class PlayTests
 		Assert.Equal(2 + 6 + 1, SystemControl.work.gw.ChainCount);
 	}
 
-	// Job 10: song 1 Hard played PERFECT fills the gauge at the hold's end and fires the overdrive. The barrage,
+	// Song 1 Hard played PERFECT fills the gauge at the hold's end and fires the overdrive. The barrage,
 	// mashed during it, scores with the bonus; the overdrive ends within the song, and the last single scores without it.
 	[Fact]
 	public void OverdriveFiresScoresTheBonusAndEndsWithinTheSong()
@@ -161,7 +161,7 @@ public class PlayTests
 		Assert.False(SystemControl.backup.gamedata.achievement[8]);
 	}
 
-	// Jobs 14, 13 and 17: signed out, eating every item earns the full-eat achievement; the result keeps it and the
+	// Signed out, eating every item earns the full-eat achievement; the result keeps it and the
 	// score pending; Twitter passes a picture to the share intent and the result answers again: Home shows the
 	// interstitial and loads Select. Once signed in, UnlockBackupAchievement sends both.
 	[Fact]
@@ -192,7 +192,7 @@ public class PlayTests
 		Assert.False(SystemControl.backup.gamedata.achievement[7]);
 	}
 
-	// Job 11: MenuBtn opens Stop and the game stands still; Back goes on; Restart shows the title again with
+	// MenuBtn opens Stop and the game stands still; Back goes on; Restart shows the title again with
 	// nothing left of the play; Home loads Select.
 	[Fact]
 	public void PauseMenuGoesOnRestartsAndGoesHome()
@@ -223,7 +223,7 @@ public class PlayTests
 		Assert.False(SystemControl.sys.IsPaused());
 	}
 
-	// Job 12: on Hard, missing every item empties the life: GameOver comes, and Play tries the song again.
+	// On Hard, missing every item empties the life: GameOver comes, and Play tries the song again.
 	[Fact]
 	public void MissingEveryItemBringsGameOverAndPlayRetries()
 	{
@@ -238,7 +238,7 @@ public class PlayTests
 		Assert.Equal(Set("HP_HARD"), SystemControl.work.ds.life);
 	}
 
-	// Job 21: suspended during play, the game pauses (the pause menu opens); suspended after the song has cleared,
+	// Suspended during play, the game pauses (the pause menu opens); suspended after the song has cleared,
 	// the game sets system_pause and pauses the BGM, which stays paused after the resume.
 	[Fact]
 	public void SuspendPausesTheGameInPlayAndTheBgmOutsidePlay()

@@ -5,7 +5,7 @@ using Xunit;
 
 public class PoolTests
 {
-	// Issue 4: a released instance is handed out again and a live one is not; Clear takes back every instance.
+	// A released instance is handed out again and a live one is not; Clear takes back every instance.
 	[Fact]
 	public void PoolHandsOutReleasedInstancesOnlyAndClearTakesAllBack()
 	{
@@ -27,7 +27,7 @@ public class PoolTests
 		Assert.Equal(3, again.Intersect(new[] { a, b, c }).Count());
 	}
 
-	// Issue 4: a change, even one started while the game is paused, holds IsChanging false until the named scene
+	// A change, even one started while the game is paused, holds IsChanging false until the named scene
 	// is loaded, and true once it is in.
 	[Fact]
 	public void SceneChangeHoldsIsChangingFalseUntilTheSceneIsIn()
@@ -46,7 +46,7 @@ public class PoolTests
 		Assert.True(World.Until(() => SceneManager.Instance.IsChanging(), 2));
 	}
 
-	// Issue 5: a layer-0 scenery item of each of stages 01-03 that leaves the arc is queued again, as its own
+	// A layer-0 scenery item of each of stages 01-03 that leaves the arc is queued again, as its own
 	// stage's item, through its stage's Set0NItem.
 	[Fact]
 	public void SceneryLeavingTheArcIsQueuedAgainOnItsOwnStage()

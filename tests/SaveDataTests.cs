@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3: the save's round trip and a new save's defaults, and the settings file against the keys
+/// The save's round trip and a new save's defaults, and the settings file against the keys
 /// that the code reads.
 /// </summary>
 public class SaveDataTests

@@ -42,7 +42,7 @@ public class SelectTests
 		return SA_Singleton<GooglePlayManager>.instance.SentAchievements.Contains(World.Id("Achievement", string.Format("Achievement{0:D2}", no)));
 	}
 
-	// Job 6: only the unlocked songs are listed and the arrows wrap; a closed difficulty is grey
+	// Only the unlocked songs are listed and the arrows wrap; a closed difficulty is grey
 	// without a collider; Back loads Title.
 	[Fact]
 	public void SongSelect()
@@ -73,7 +73,7 @@ public class SelectTests
 		Assert.True(Loaded("Title"));
 	}
 
-	// Job 7: the best score and the rank show; Play walks in, then loads Tutorial the first time
+	// The best score and the rank show; Play walks in, then loads Tutorial the first time
 	// (coming back to Loading) and Loading once tutorial_sw is set.
 	[Fact]
 	public void FinalChoice()
@@ -100,7 +100,7 @@ public class SelectTests
 		Assert.True(Loaded("Loading", 300));
 	}
 
-	// Job 8: BGM_Off03 and Target_Off01 set bgm_volume 2 and judge_pos 0 and turn red; Back saves
+	// BGM_Off03 and Target_Off01 set bgm_volume 2 and judge_pos 0 and turn red; Back saves
 	// them and lets Select go on.
 	[Fact]
 	public void Options()
@@ -125,7 +125,7 @@ public class SelectTests
 		Assert.True(World.Until(() => GameObject.Find("ArrowR") != null, 10));
 	}
 
-	// Job 9: a tip shows, the song's clip goes into BGM[0], and InGame loads after 2.5 s.
+	// A tip shows, the song's clip goes into BGM[0], and InGame loads after 2.5 s.
 	[Fact]
 	public void Loading()
 	{
@@ -142,7 +142,7 @@ public class SelectTests
 		Assert.True(Loaded("InGame", 150));
 	}
 
-	// Job 15: the page text and number show; ArrowR past the last page saves tutorial_sw, unlocks
+	// The page text and number show; ArrowR past the last page saves tutorial_sw, unlocks
 	// achievement 1 and loads BackScene.
 	[Fact]
 	public void Tutorial()
@@ -169,7 +169,7 @@ public class SelectTests
 		Assert.True(Loaded("Loading", 60));
 	}
 
-	// Job 16: the gallery image fades in, the level's achievement is unlocked, and Select loads.
+	// The gallery image fades in, the level's achievement is unlocked, and Select loads.
 	[Fact]
 	public void Demo()
 	{
@@ -192,7 +192,7 @@ public class SelectTests
 		return System.Array.ConvertAll(Object.FindObjectsOfType<Toast>(), t => t.Message);
 	}
 
-	// Job 18 and issue 6: the six products show with their prices; a purchase answers failed and
+	// The six products show with their prices; a purchase answers failed and
 	// records nothing; a purchase the test marks paid is recorded, saved and shown as bought.
 	[Fact]
 	public void Shop()
@@ -221,7 +221,7 @@ public class SelectTests
 		Assert.Equal(new[] { items[1].product_id }, World.Saved().purchased);
 	}
 
-	// Job 19 and issue 6: OK restores what the inventory holds, saves it and says it is done;
+	// OK restores what the inventory holds, saves it and says it is done;
 	// Cancel closes; either way the game is no longer paused.
 	[Fact]
 	public void Restore()

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-5 and 20: boot, logo, language, title with its exit dialog, the title menu, and the
+/// Boot, logo, language, title with its exit dialog, the title menu, and the
 /// interstitial scene.
 /// </summary>
 public class TitleTests
@@ -21,7 +21,7 @@ public class TitleTests
 		return (root == null ? GameObject.Find(path).transform : root.Find(path)).GetComponent<Text>();
 	}
 
-	// Jobs 1 and 3: boot waits for the language that LanguageMenu saves, then loads the songs and texts.
+	// Boot waits for the language that LanguageMenu saves, then loads the songs and texts.
 	[Fact]
 	public void BootWaitsForTheLanguageThenLoadsSongsAndTextsSignedInOnMakerLogo()
 	{
@@ -52,7 +52,7 @@ public class TitleTests
 		Assert.Equal("ENG", SystemControl.sys.GetLanguage());
 	}
 
-	// Job 2: MakerLogo applies the saved volumes, and its animation's end brings Title.
+	// MakerLogo applies the saved volumes, and its animation's end brings Title.
 	[Fact]
 	public void LogoAppliesTheSavedVolumesAndItsEndBringsTitle()
 	{
@@ -65,7 +65,7 @@ public class TitleTests
 		Assert.True(World.Until(() => Application.loadedLevelName == "Title", 90));
 	}
 
-	// Job 4: the intro types and a tap skips a row; the exit dialog cancels or quits; Start loads Select.
+	// The intro types and a tap skips a row; the exit dialog cancels or quits; Start loads Select.
 	[Fact]
 	public void TitleTypesTheIntroSkipsRowsOnTapAndStartsOrExits()
 	{
@@ -121,7 +121,7 @@ public class TitleTests
 		Assert.True(World.Until(() => Application.loadedLevelName == "Select", 120));
 	}
 
-	// Job 5: sign-in toggle, credits with achievement 13, code entry (empty, wrong, right), gallery.
+	// Sign-in toggle, credits with achievement 13, code entry (empty, wrong, right), gallery.
 	[Fact]
 	public void TitleMenuSignInCreditCodeAndGallery()
 	{
@@ -185,7 +185,7 @@ public class TitleTests
 		Assert.True(World.Until(() => picture.color.r == 1, 30));
 	}
 
-	// Job 20: the interstitial scene goes to Select once the ad has reported its end.
+	// The interstitial scene goes to Select once the ad has reported its end.
 	[Fact]
 	public void AdvertiseGoesToSelectOnceTheAdHasEnded()
 	{
